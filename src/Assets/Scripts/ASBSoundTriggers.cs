@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ASBSoundTriggers : MonoBehaviour {
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class MainMenu : Screen2D {
+	public Button2D testButton;
+	
+	
+	
+	protected override void Init()
+	{
+		testButton.AddEventListener("press", OnPress);
+	}
+	
+	
+	public void OnPress(EVREBEXEvent e)
+	{
+		Debug.Log("Pressed");
+		manager.QueueScreen(1);
+		Close();
+		
+	}
+}

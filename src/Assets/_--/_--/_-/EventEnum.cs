@@ -1,0 +1,19 @@
+public enum CharacterEvent
+{
+	Sound_Bounce_on_ground,
+	Sound_Bounce_on_backboard_metal,
+	Sound_Bounce_on_backboard_wood,
+	Sound_Swish,
+	Sound_Whoosh,
+	Sound_Whistle,
+	Sound_Score2Pt,
+	Sound_Score3Pt,
+	Sound_Turnover,
+	Sound_Catch,
+	Sound_Footstep,
+	Sound_Block,
+	Sound_ShookOffDefender,
+	Sound_Goaltending,
+	Sound_ShootShort,
+	Sound_ShootLong
+}

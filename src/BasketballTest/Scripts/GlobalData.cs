@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GlobalData : MonoBehaviour {
+	void Start () {
+        DontDestroyOnLoad(this);
+	}
+
+}
