@@ -84,6 +84,7 @@ public class SmartfoxNetworkInterface : NetworkInterface
 	
 	override public void JoinRoom(String msg)
 	{
+		DoJoinRoom(msg);
 	}
 
 	override public bool Connected
@@ -473,6 +474,8 @@ public class SmartfoxNetworkInterface : NetworkInterface
         param.PutByte("charVal", ((byte)(rpc.charVal)));
         param.PutInt("intVal", rpc.intVal);
         param.PutFloat("floatVal", rpc.floatVal);
+        param.PutFloatArray("vectorVal", new float[] { rpc.vectorVal.x, rpc.vectorVal.y, rpc.vectorVal.z });
+        param.PutFloatArray("vectorVal2", new float[] { rpc.vectorVal2.x, rpc.vectorVal2.y, rpc.vectorVal2.z });
 
         smartFox.Send(new ExtensionRequest("rpc", param));
 	}
@@ -485,6 +488,9 @@ public class SmartfoxNetworkInterface : NetworkInterface
 		msg.charVal = (char)param.GetByte("charVal");
 		msg.intVal = param.GetInt("intVal");
 		msg.floatVal = param.GetFloat("floatVal");
+		float[] v = param.GetFloatArray("vectorVal"), v2 = param.GetFloatArray("vectorVal2");
+		msg.vectorVal = new Vector3(v[0], v[1], v[2]);
+		msg.vectorVal2 = new Vector3(v2[0], v2[1], v2[2]);
 
 		NetworkManager.HandleRPCMessage(msg);
 	}

@@ -84,16 +84,10 @@ public class FrontEndScript : MonoBehaviour
     {
 		HandleFullscreen();
 		
-		bool skipGameTypeSelection = true;
-		if (MainGUI.TheGUI != null) {
-			if (MainGUI.TheGUI.State == MainGUI.GameState.Menu) {
-				skipGameTypeSelection = false;	
-			}
-		}
+		HandleQuit();
 		
 		if (TeamSelection.TheTeamSelection != null && TeamSelection.TheTeamSelection.SelectionState != TeamSelection.TeamSelectionState.GameType
-			&& TeamSelection.TheTeamSelection.SelectionState != TeamSelection.TeamSelectionState.DollyCameraToGameType	
-		    && TeamSelection.TheTeamSelection.SelectionState != TeamSelection.TeamSelectionState.Menu)
+			&& TeamSelection.TheTeamSelection.SelectionState != TeamSelection.TeamSelectionState.DollyCameraToGameType)
 		{
 			HandleWaitingForPlayerCancel();			
 		}
@@ -181,7 +175,7 @@ public class FrontEndScript : MonoBehaviour
 					}					
 					
 					
-					Rect windowTextRect = ScaleRect2(new Rect(Screen.width - quitTextureText.width - 5, Screen.height - quitTextureText.height - (windowTexture.height + 10), quitTextureText.width, quitTextureText.height));
+					Rect windowTextRect = ScaleRect2(new Rect(Screen.width - windowTextureText.width - 5, Screen.height - windowTextureText.height - (windowTexture.height + 10), windowTextureText.width, windowTextureText.height));
 					RenderTexture(windowTextRect, windowTextureText, Color.white);
 					
 				} else {

@@ -74,7 +74,7 @@ public class GUIFontDraw: MonoBehaviour
 		if (style == GUIFontStyle.JustifyRight)
 		{
 			float textW = GetStringWidth(text);
-			x = (rect.width) - (textW*scale);
+			x = rect.x + (rect.width) - (textW*scale);
 		}
 		else if (style == GUIFontStyle.JustifyCenter)
 		{

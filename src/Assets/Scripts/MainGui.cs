@@ -179,6 +179,7 @@ public class MainGUI : MonoBehaviour
 		source.clip = clip;
 		source.volume = volume;
 		source.pitch = pitch;
+		source.Play();
 		Destroy (gameObject, source.clip.length);
 	}
 
@@ -1225,7 +1226,9 @@ public class MainGUI : MonoBehaviour
 			stackPos.x += 10.0f;
 			stackPos.y += 10.0f;
 
-			if( val[0] != 0 )
+			if( value >= 100 )
+				DrawNumber( stackPos.x - 17.0f, stackPos.y, numberTextures[ ( value / 100 ) % 10 ], true );
+			if( val[0] != 0 || value >= 100 )
 			{
 				DrawNumber( stackPos.x, stackPos.y, numberTextures[ val[0] ], true );
 			}

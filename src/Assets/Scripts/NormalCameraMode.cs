@@ -90,7 +90,7 @@ public class NormalCameraMode : BaseCameraMode
 	    Vector3 newBallPos = Vector3.Min(Vector3.Max(new Vector3(LIMIT_MINCAM_X, LIMIT_MINCAM_Y, ballPos.z), ballPos), new Vector3(LIMIT_MAXCAM_X, LIMIT_MAXCAM_Y, ballPos.z));
 	    Vector3 ballPosDelta = scriptOwner.camera.ViewportToWorldPoint(newBallPos);
 	    Vector3 goalPos = scriptOwner.transform.position + (mBallFollower - ballPosDelta);
-	    goalPos.z =  Mathf.Clamp(goalPos.z - mBallFollower.z, BLACK_MIN_Z, BLACK_MAX_Z) + goalPos.z;
+	    goalPos.z =  Mathf.Clamp(goalPos.z - mBallFollower.z, BLACK_MIN_Z, BLACK_MAX_Z) + mBallFollower.z;
 	    goalPos = Vector3.Min(Vector3.Max(mCameraLimitMin, goalPos), mCameraLimitMax);
 	    
 	    // Actual camera movement

@@ -20,7 +20,7 @@ public class UISounds : MonoBehaviour {
 	}
 	
 	#region Sounds
-	public static GameObject PlaySound(string clipName, float volume, bool loop)
+	public static GameObject PlaySound(string clipName, float volume = 1.0f, bool loop = false)
 	{
 		foreach (AudioClip ac in Instance.audioClips)
 		{

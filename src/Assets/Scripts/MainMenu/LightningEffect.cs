@@ -38,6 +38,7 @@ public class LightningEffect : MonoBehaviour {
 					AudioSource src = sfxObject.AddComponent("AudioSource") as AudioSource;
 					src.clip = clips[0];
 					src.volume = 0.3f;
+					src.Play();
 					Destroy(sfxObject, src.clip.length);				
 				}
 			} else {

@@ -756,10 +756,10 @@ public class TeamSelection : MonoBehaviour {
 				arena = "stadium"; 
 				break;
 			case 1 :
-				arena = "rooftop";
+				arena = "ArenaBeach";
 				break;
 			case 2 :
-				arena = "ArenaBeach"; 
+				arena = "rooftop"; 
 				break;	
 			}
 			

@@ -98,7 +98,7 @@ public class AIControl : ControlInterface
 
        if(positions.Count != 0)
        { 
-            mRunToPosition = positions[Random.Range(0, positions.Count-1)];
+            mRunToPosition = positions[Random.Range(0, positions.Count)];
        }
 
 
@@ -462,7 +462,7 @@ public class AIControl : ControlInterface
                     positions.Add(point);
                 }
 
-                dest = positions[Random.Range(0, positions.Count - 1)];
+                dest = positions[Random.Range(0, positions.Count)];
                 m_characterStateController.Motivation.FacePos = team.GetGoalPos(team.GetOpponent1(Owner));
             }
         }

@@ -1,29 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum CharacterState {
-	BC_Idle,
-	BC_Dribble,
-	BC_Shoot,
-	BC_Dunk,
-	BC_Pass,
-	BC_Spin,
-	BC_PumpFake,
-	BC_StopDribble,
-	OF_Idle,
-	OF_Running,
-	OF_Catch,
-	OF_AlleyOop,
-	DF_Idle,
-	DF_Running,
-	DF_Catch,
-	DF_Block,
-	DF_Steal,
-	DF_Rebuff,
-	DF_Rebound,
-	GS_PostGameWin,
-	GS_PostGameLose
-};
 
 
 public class CharacterStateController : MonoBehaviour {
@@ -3244,8 +3221,8 @@ public class CharacterStateController : MonoBehaviour {
 			
 			// If this is my last position I have never recieved a message
 			if( m_fLastPacketTime == 0.0f ) {
-				transform.position = mLastMessage.position;
-				transform.rotation = mLastMessage.transform;
+				transform.position = msg.position;
+				transform.rotation = msg.transform;
 				
 				m_fLastPacketTime = Time.realtimeSinceStartup;
 				Debug.Log("m_fLastPacketTime == 0.0f");

@@ -639,7 +639,7 @@ public class TeamManager : MonoBehaviour
         }
     }
 
-    public void SetGameState(EGameState gs, int shotclockBuzzer)
+    public void SetGameState(EGameState gs, int shotclockBuzzer = 0)
     {
         if (NetworkManager.GetMyTeamSide() == TeamSide.TS_Home)
         {
@@ -731,10 +731,10 @@ public class TeamManager : MonoBehaviour
         bool homewin = (HomeStats.Score >= VisitorStats.Score);
         bool visitorwin = (HomeStats.Score <= VisitorStats.Score);
 
-        character_1_1.GetComponent<CharacterStateController>().ChangeStateIgnoreSameState(homewin ? CharacterState.EM_WinIdle : CharacterState.EM_LoseIdle);
-        character_1_2.GetComponent<CharacterStateController>().ChangeStateIgnoreSameState(homewin ? CharacterState.EM_WinIdle : CharacterState.EM_LoseIdle);
-        character_2_1.GetComponent<CharacterStateController>().ChangeStateIgnoreSameState(visitorwin ? CharacterState.EM_WinIdle : CharacterState.EM_LoseIdle);
-        character_2_2.GetComponent<CharacterStateController>().ChangeStateIgnoreSameState(visitorwin ? CharacterState.EM_WinIdle : CharacterState.EM_LoseIdle);
+        character_1_1.GetComponent<CharacterStateController>().ChangeStateIgnoreSameState(homewin ? CharacterState.GS_PostGameWin : CharacterState.GS_PostGameLose);
+        character_1_2.GetComponent<CharacterStateController>().ChangeStateIgnoreSameState(homewin ? CharacterState.GS_PostGameWin : CharacterState.GS_PostGameLose);
+        character_2_1.GetComponent<CharacterStateController>().ChangeStateIgnoreSameState(visitorwin ? CharacterState.GS_PostGameWin : CharacterState.GS_PostGameLose);
+        character_2_2.GetComponent<CharacterStateController>().ChangeStateIgnoreSameState(visitorwin ? CharacterState.GS_PostGameWin : CharacterState.GS_PostGameLose);
 
         Quaternion q = Quaternion.Euler(0, 0, 0);
         character_1_1.transform.position = new Vector3(4, 0, 2);
