@@ -100,6 +100,7 @@ public class FrontEndTests
 		Assert.Equal((MELTANIATeams)home, FrontEndScript.TheFrontEnd.homeTeam);
 		Assert.Equal((MELTANIATeams)visitor, FrontEndScript.TheFrontEnd.visitorTeam);
 		Assert.True(NetworkManager.Manager);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -128,7 +129,7 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void J14_QuitInAMatchPausesThroughTheErrorBox()
+	public void J14_QuitInAMatchAsksAndPausesUntilNo()
 	{
 		ToArenaSelect();
 		Game.ClickObject("StadiumArena");
@@ -137,7 +138,12 @@ public class FrontEndTests
 		Engine.MousePosition(26, 26);
 		Press();
 		Assert.True(ErrorBoxManager.pauseGame);
-		Assert.Equal(0f, Time.fixedDeltaTime);
+		Game.Run(2);
+		Assert.True(Game.Drew("areyousureyouwishtoquit"));
+		Assert.Equal(0f, Time.timeScale);
+		Engine.Click("no");
+		Game.Run(2);
+		Assert.False(ErrorBoxManager.pauseGame);
 	}
 
 	[Fact]

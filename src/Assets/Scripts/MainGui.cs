@@ -627,6 +627,7 @@ public class MainGUI : MonoBehaviour
 	public void QuitGame()
 	{
 		m_bAreYouSure = true;
+		FrontEndScript.TheFrontEnd.HandleQuitGame(true);
 	}
 
 	Rect ScaleRect( Rect rect )
