@@ -40,6 +40,8 @@ public class NetworkManager : MonoBehaviour
 	static float[] heartbeatSendTimes = new float[64];
 	static float nextHeartbeatTime;
 	static float lastHeardTime;
+	// a game has run over the connection; our own Disconnect/Logout clears it (its lost-connection event is no error)
+	static bool online;
 
 	static SmartfoxNetworkInterface TheInterface
 	{
@@ -152,12 +154,14 @@ public class NetworkManager : MonoBehaviour
 	public void Disconnect()
 	{
 		GameStarted = false;
+		online = false;
 		Interface.Disconnect();
 	}
 
 	public void Logout()
 	{
 		GameStarted = false;
+		online = false;
 		Interface.Logout();
 	}
 
@@ -167,6 +171,7 @@ public class NetworkManager : MonoBehaviour
 
 		if (Connected && GameStarted)
 		{
+			online = true;
 			if (Time.realtimeSinceStartup >= nextHeartbeatTime)
 			{
 				nextHeartbeatTime = Time.realtimeSinceStartup + heartbeatInterval;
@@ -174,11 +179,11 @@ public class NetworkManager : MonoBehaviour
 			}
 		}
 
-		if (GameStarted && Interface.LostConnection)
+		if (online && GameStarted && Interface.LostConnection)
 		{
 			Fatal("Connection Lost");
 		}
-		if (GameStarted && Interface.OtherPlayerLostConnection)
+		if (online && GameStarted && Interface.OtherPlayerLostConnection)
 		{
 			Fatal("Opponent has stopped responding");
 		}

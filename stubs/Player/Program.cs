@@ -74,6 +74,7 @@ public static class Program
 				if (!go) { Console.WriteLine("no object " + arg); break; }
 				Vector3 p = go.transform.position;
 				Console.WriteLine(go.name + " active=" + go.active + " position=(" + p.x.ToString("0.##") + ", " + p.y.ToString("0.##") + ", " + p.z.ToString("0.##") + ")"
+					+ (go.renderer ? " textures=" + string.Join("/", go.renderer.sharedMaterials.Where(m => m && m.mainTexture).Select(m => m.mainTexture.name)) : "")
 					+ " components: " + string.Join(", ", go.GetComponents(typeof(Component)).Select(c => c.GetType().Name)));
 				break;
 			case "level": Console.WriteLine("level " + Application.loadedLevel + " " + Application.loadedLevelName); break;

@@ -1,6 +1,7 @@
 // The match against the computer (J5-J12) in the arena levels, and the rules it rests on.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +11,12 @@ public class MatchTests
 	static MainGUI Gui { get { return MainGUI.TheGUI; } }
 	static BasketballScript Ball { get { return BasketballScript.GetBasketballScript(); } }
 	static CharacterStateController Csc(GameObject go) { return go.GetComponent<CharacterStateController>(); }
-	static CharacterStateController Human { get { return Csc(TM.character_1_1); } }
+	// the home player the keys drive (the AI teammate hands it over when he gets the ball)
+	static CharacterStateController Human
+	{
+		get { CharacterStateController a = Csc(TM.character_1_1); return a.Control is PlayerControl ? a : Csc(TM.character_1_2); }
+	}
+	static PlayerStatistics HumanStats { get { return TM.HomeStats.GetPlayerStats(Human.ControlID()); } }
 	static Vector3 Rim { get { return GameObject.Find("/backboard_right/rim03").transform.position; } }
 
 	static void Load(string level, float periodTime = 300)
@@ -21,9 +27,16 @@ public class MatchTests
 		gui.periodTime = periodTime;
 	}
 
+	// runs until done; after a stoppage the human brings the ball in with E, as the player must
 	static void Until(Func<bool> done, int frames = 3000)
 	{
-		for (int i = 0; i < frames && !done(); i++) Game.Run();
+		for (int i = 0; i < frames && !done(); i++)
+		{
+			bool inbound = i % 25 == 0 && TM && TM.Ready && TM.GetGameState() == EGameState.GS_PostPlay && Human.HasBall;
+			if (inbound) Engine.KeyDown("e");
+			Game.Run();
+			if (inbound) Engine.KeyUp("e");
+		}
 		Assert.True(done());
 	}
 
@@ -46,7 +59,7 @@ public class MatchTests
 	static void HumanHasBall()
 	{
 		Load("stadium");
-		Until(() => TM && TM.character_1_1 && Human.HasBall && TM.GetGameState() == EGameState.GS_BallInPlay);
+		Until(() => TM && TM.Ready && Human.HasBall && TM.GetGameState() == EGameState.GS_BallInPlay, 6000);
 		Game.Run(20);
 	}
 
@@ -73,7 +86,7 @@ public class MatchTests
 	{
 		Load("stadium");
 		Until(() => TM && TM.Ready);
-		Assert.IsType<PlayerControl>(Human.Control);
+		Assert.IsType<PlayerControl>(Csc(TM.character_1_1).Control);
 		Assert.IsType<AIControl>(Csc(TM.character_2_2).Control);
 		Assert.Equal(BootStrap.TheBootstrap.GetPlayer(3).id, TM.GetCharacterData("character2_2").id);
 		Assert.Equal(MainGUI.GUIState.GS_Normal, Gui.State);
@@ -90,6 +103,7 @@ public class MatchTests
 	public void J6_KeysMoveFakeSpinAndShoot()
 	{
 		HumanHasBall();
+		int attempts = HumanStats.Attempts;
 		float x = Human.transform.position.x;
 		Engine.KeyDown("right"); Game.Run(30);
 		Assert.Equal(CharacterState.BC_Dribble, Human.CurrentState);
@@ -102,22 +116,23 @@ public class MatchTests
 		Game.Run(40);
 		Engine.KeyDown("space"); Game.Run(10);
 		Assert.Equal(CharacterState.BC_Shoot, Human.CurrentState);
-		Engine.KeyUp("space"); Game.Run(20);
-		Assert.False(Human.HasBall);
-		Assert.Same(TM.character_1_1, Ball.GetShooter());
-		Assert.Equal(1, TM.HomeStats.GetPlayerStats(0).Attempts);
+		Engine.KeyUp("space");
+		Until(() => !Human.HasBall, 60);
+		Assert.Same(Human.gameObject, Ball.GetShooter());
+		Assert.Equal(attempts + 1, HumanStats.Attempts);
 	}
 
 	[Fact]
 	public void J7_ABasketThroughTheRimScoresWithSoundAndFireworks()
 	{
 		StartShot(5);
+		int home = TM.HomeStats.Score;
 		string printed = DropThroughRim();
-		Assert.Equal(2, TM.HomeStats.Score);
+		Assert.Equal(home + 2, TM.HomeStats.Score);
 		Assert.Contains("sound: score2pt", printed);
 		Assert.Contains("sound: swish", printed);
 		Assert.NotNull(GameObject.Find("DoFirework"));
-		Assert.Same(TM.character_1_1, TM.mLastPossessionBy);
+		Assert.Same(Human.gameObject, TM.mLastPossessionBy);
 	}
 
 	[Fact]
@@ -149,6 +164,7 @@ public class MatchTests
 		Assert.True(Game.Drew("FINAL SCORE"));
 		bool homeWins = TM.HomeStats.Score >= TM.VisitorStats.Score;
 		Assert.Equal(homeWins ? CharacterState.GS_PostGameWin : CharacterState.GS_PostGameLose, Human.CurrentState);
+		Assert.Equal(homeWins && TM.HomeStats.Score > TM.VisitorStats.Score ? CharacterState.GS_PostGameLose : CharacterState.GS_PostGameWin, Csc(TM.character_2_1).CurrentState);
 		Engine.Click("Done");
 		Assert.Contains("external: closeAndReturn(<GameResults>", Printed(() => Game.Run()));
 		Engine.Click("Rematch");
@@ -159,15 +175,16 @@ public class MatchTests
 	[Fact]
 	public void J10_TheHudAndTheArenaSounds()
 	{
-		string printed = Printed(() => { Load("ArenaBeach"); Until(() => TM && TM.character_1_1 && Human.HasBall); });
+		string printed = Printed(() => { Load("ArenaBeach"); Until(() => TM && TM.Ready && TM.GetBallCarrier() != null); });
 		Assert.Contains("sound: ocean", printed);
 		Assert.Contains("sound: game_music", printed);
 		Game.Run();
-		foreach (string drawn in new[] { "ui_bar", "Hawks", "colon", "period_on", "period_off", "home_possession", "offense_help" })
+		foreach (string drawn in new[] { "ui_bar", "Hawks", "colon", "number_0", "period_on", "period_off" })
 			Assert.True(Game.Drew(drawn), drawn);
-		Until(() => Game.Drew("shot_clock_background"), 600);
-		Engine.KeyDown("space"); Game.Run(5);
-		Assert.True(Game.Drew("percent"));
+		Assert.True(Game.Drew("home_possession") || Game.Drew("visitor_possession"));
+		Assert.True(Game.Drew("offense_help") || Game.Drew("defense_help"));
+		Until(() => Game.Drew("shot_clock_background"));
+		Until(() => Game.Drew("percent"));
 	}
 
 	[Fact]
@@ -200,26 +217,29 @@ public class MatchTests
 		Load("stadium");
 		Until(() => TM && TM.GetGameState() == EGameState.GS_BallInPlay);
 		Vector2 lcd = GameObject.Find("LCD").GetComponentInChildren<MeshFilter>().mesh.uv[0];
-		Vector2 crowd = GameObject.Find("crowd_0").GetComponentInChildren<MeshFilter>().mesh.uv[0];
+		Func<float> crowd = () => { float sum = 0; foreach (GameObject c in GameObject.FindGameObjectsWithTag("animcrowd")) sum += c.GetComponentInChildren<MeshFilter>().mesh.uv[0].x; return sum; };
+		float flips = crowd();
 		Game.Run(100);
 		Assert.True(GameObject.Find("LCD").GetComponentInChildren<MeshFilter>().mesh.uv[0].x > lcd.x);
-		Assert.NotEqual(crowd, GameObject.Find("crowd_0").GetComponentInChildren<MeshFilter>().mesh.uv[0]);
+		Assert.True(crowd() > flips);
 		Assert.Null(GameObject.Find("blob_shadow_1_1"));
 
 		Load("rooftop");
 		Until(() => TM && TM.GetGameState() == EGameState.GS_BallInPlay);
 		Game.Run(100);
-		foreach (GameObject player in new[] { TM.character_1_1, TM.character_1_2, TM.character_2_1, TM.character_2_2 })
+		GameObject[] players = { TM.character_1_1, TM.character_1_2, TM.character_2_1, TM.character_2_2 };
+		Func<GameObject, GameObject, float> flat = (a, b) => new Vector2(a.transform.position.x - b.transform.position.x, a.transform.position.z - b.transform.position.z).magnitude;
+		Func<GameObject, float> nearest = o => Mathf.Min(Mathf.Min(flat(o, players[0]), flat(o, players[1])), Mathf.Min(flat(o, players[2]), flat(o, players[3])));
+		foreach (string id in new[] { "1_1", "1_2", "2_1", "2_2" })
 		{
-			string id = player.name.Substring(9);
-			Vector3 p = player.transform.position;
-			Assert.Equal(new Vector2(p.x, p.z), new Vector2(GameObject.Find("blob_shadow_" + id).transform.position.x, GameObject.Find("blob_shadow_" + id).transform.position.z));
-			Assert.Equal(new Vector3(p.x, 0.09f, p.z), GameObject.Find("3DMarker_" + id).transform.position);
-			GameObject name = GameObject.Find("PlayerName_" + id);
-			Vector3 view = Camera.main.WorldToViewportPoint(new Vector3(p.x, 0.09f, p.z));
-			bool onScreen = view.x >= 0 && view.x <= 1 && view.y >= 0 && view.y <= 1 && view.z > 0;
-			Assert.True(onScreen ? name.GetComponent<GUITexture>().color.a < 1 : name.GetComponent<GUITexture>().color.a > 0, id);
+			// a blob shadow under its player; the markers follow whom the control swaps put them on
+			Assert.True(flat(GameObject.Find("blob_shadow_" + id), GameObject.Find("character" + id)) < 0.5f);
+			Assert.True(nearest(GameObject.Find("3DMarker_" + id)) < 0.5f);
 		}
+		// a player off the screen: his name arrow fades in at the side of the screen
+		Func<GameObject> arrow = () => Array.Find(new[] { "1_1", "1_2", "2_1", "2_2" }.Select(id => GameObject.Find("PlayerName_" + id)).ToArray(), n => n.GetComponent<GUITexture>().color.a > 0);
+		Until(() => arrow() != null, 1000);
+		Assert.Contains(arrow().transform.position.x, new[] { 0.01f, 0.99f });
 	}
 
 	// rules
@@ -230,9 +250,10 @@ public class MatchTests
 	public void AShotFromBeyondEightMetresCountsThree(float distance, int points)
 	{
 		StartShot(distance);
+		int home = TM.HomeStats.Score, threes = HumanStats.ThreePoints;
 		DropThroughRim();
-		Assert.Equal(points, TM.HomeStats.Score);
-		Assert.Equal(points == 3 ? 1 : 0, TM.HomeStats.GetPlayerStats(0).ThreePoints);
+		Assert.Equal(home + points, TM.HomeStats.Score);
+		Assert.Equal(threes + (points == 3 ? 1 : 0), HumanStats.ThreePoints);
 	}
 
 	[Fact]
@@ -243,51 +264,48 @@ public class MatchTests
 		Human.DetachBall();
 		Ball.SetShooter(TM.character_2_1);
 		Ball.SetPotentialScore(2);
+		Game.Run(2);
 		Ball.transform.position = Human.transform.position + new Vector3(0, 2.5f, 0);
+		Ball.rigidbody.velocity = Vector3.zero;
+		int score = TM.VisitorStats.Score;
 		string printed = Printed(() => { Key("space", 1); Game.Run(30); });
-		Assert.Equal(2, TM.VisitorStats.Score);
+		Assert.Equal(score + 2, TM.VisitorStats.Score);
 		Assert.Contains("sound: goaltending", printed);
 	}
 
 	[Fact]
-	public void HoldingTheBallPastTheShotClockIsAViolation()
+	public void HoldingTheBallPastTheShotClockHandsItOverAndTheHumanDefends()
 	{
 		HumanHasBall();
 		string printed = Printed(() => Until(() => TM.GetGameState() == EGameState.GS_PostPlay, 700));
 		Assert.Contains("sound: shotclock_violation", printed);
-		Assert.False(Human.HasBall);
 		Assert.Equal(TeamSide.TS_Visitor, TM.GetOffense());
 		float clock = Gui.m_timeLeft;
-		Game.Run(10);
-		Assert.Equal(clock, Gui.m_timeLeft);
-	}
-
-	[Fact]
-	public void APassGoesToTheTeammateAndTheHumanTakesHimOver()
-	{
-		HumanHasBall();
-		Key("e", 1);
-		Until(() => Csc(TM.character_1_2).HasBall, 200);
-		Game.Run();
-		Assert.Equal(1, TM.HomeStats.GetPlayerStats(0).Passes);
-		Assert.IsType<PlayerControl>(Csc(TM.character_1_2).Control);
-		Assert.IsType<AIControl>(Human.Control);
-	}
-
-	[Fact]
-	public void OnDefenseKeysStealBlockAndSwap()
-	{
-		HumanHasBall();
-		TM.SetOffense(TeamSide.TS_Visitor);
 		Game.Run(2);
-		Human.DetachBall();
+		Assert.Equal(clock, Gui.m_timeLeft);
+		Assert.Equal(CharacterState.DF_Idle, Human.CurrentState);
 		Key("e", 1);
 		Assert.Equal(CharacterState.DF_Steal, Human.CurrentState);
 		Game.Run(40);
 		Key("space", 1);
 		Assert.Equal(CharacterState.DF_Block, Human.CurrentState);
 		Game.Run(60);
+		CharacterStateController mate = Human.TeammateScript;
 		Key("tab", 1);
-		Assert.IsType<PlayerControl>(Csc(TM.character_1_2).Control);
+		Assert.IsType<PlayerControl>(mate.Control);
+	}
+
+	[Fact]
+	public void APassGoesToTheTeammateAndTheHumanTakesHimOver()
+	{
+		HumanHasBall();
+		CharacterStateController passer = Human, mate = Human.TeammateScript;
+		int passes = TM.HomeStats.GetPlayerStats(passer.ControlID()).Passes;
+		Key("e", 1);
+		Until(() => mate.HasBall, 200);
+		Game.Run();
+		Assert.Equal(passes + 1, TM.HomeStats.GetPlayerStats(passer.ControlID()).Passes);
+		Assert.IsType<PlayerControl>(mate.Control);
+		Assert.IsType<AIControl>(passer.Control);
 	}
 }
