@@ -139,18 +139,7 @@ public static partial class Scenes
 		internal static void Build()
 		{
 			// run straight from the editor (no FrontEnd before it): the FrontEnd's network manager object, as its prefab holds it
-			if (!GameObject.Find("NetworkManager"))
-			{
-				GameObject nm = new GameObject("NetworkManager");
-				nm.AddComponent<NetworkManager>();
-				nm.AddComponent<ErrorBoxManager>();
-				FrontEndScript fe = nm.AddComponent<FrontEndScript>();
-				fe.skin = new GUISkin { name = "FrontEndSkin" };
-				fe.windowTexture = Tex("window", 32, 32); fe.fullscreenTexture = Tex("fullscreen", 32, 32); fe.quitTexture = Tex("quit", 32, 32);
-				fe.windowTextureText = Tex("windowText", 96, 16); fe.fullscreenTextureText = Tex("fullscreenText", 96, 16);
-				fe.quitTextureText = Tex("quitText", 64, 16); fe.yesButtonTexture = Tex("yes", 80, 40); fe.noButtonTexture = Tex("no", 80, 40);
-				fe.areyousureyouwishtoquitTexture = Tex("areyousureyouwishtoquit", 400, 100); fe.stopLocatingTexture = Tex("stopLocating", 45, 15);
-			}
+			if (!GameObject.Find("NetworkManager")) NetworkManagerObject(new GameObject("NetworkManager"));
 
 			// the floor, and the stands around it that keep a loose ball on the court
 			Box(Obj("Ground", null, 0, -0.5f, 0), 60, 1, 40, false, "Court");

@@ -42,22 +42,8 @@ public static partial class Scenes
 		sounds.audioClips.Add(Engine.Sound("push_missed", 0.5f));
 
 		// the prefab StartupObject instantiates; it lives on through the arena levels
-		GameObject nm = Engine.Prefab("NetworkManager");
-		nm.AddComponent<NetworkManager>();
-		nm.AddComponent<ErrorBoxManager>();
-		FrontEndScript fe = nm.AddComponent<FrontEndScript>();
-		fe.skin = new GUISkin { name = "FrontEndSkin" };
-		fe.splashScreen = Tex("splash");
-		fe.windowTexture = Tex("window", 32, 32);
-		fe.fullscreenTexture = Tex("fullscreen", 32, 32);
-		fe.quitTexture = Tex("quit", 32, 32);
-		fe.windowTextureText = Tex("windowText", 96, 16);
-		fe.fullscreenTextureText = Tex("fullscreenText", 96, 16);
-		fe.quitTextureText = Tex("quitText", 64, 16);
-		fe.yesButtonTexture = Tex("yes", 80, 40);
-		fe.noButtonTexture = Tex("no", 80, 40);
-		fe.areyousureyouwishtoquitTexture = Tex("areyousureyouwishtoquit", 400, 100);
-		fe.stopLocatingTexture = Tex("stopLocating", 45, 15);
+		GameObject nm = NetworkManagerObject(Engine.Prefab("NetworkManager"));
+		nm.GetComponent<FrontEndScript>().splashScreen = Tex("splash");
 		new GameObject("StartupObject").AddComponent<StartupObject>().NetworkManagerObject = nm;
 
 		Obj("Blocker", Vector3.zero, null, true);
@@ -139,5 +125,26 @@ public static partial class Scenes
 		ts.arenaSelector = Obj("ArenaSelector", new Vector3(512, -384, -415), null, true);
 		ts.arenaText = Obj("ArenaText", new Vector3(512, -250, -411), null, true);
 		ts.arenaText.active = false;
+	}
+
+	// The "NetworkManager" prefab's object: NetworkManager, ErrorBoxManager and FrontEndScript with its textures.
+	internal static GameObject NetworkManagerObject(GameObject nm)
+	{
+		Texture2D Tex(string name, int w, int h) { return new Texture2D(w, h) { name = name }; }
+		nm.AddComponent<NetworkManager>();
+		nm.AddComponent<ErrorBoxManager>();
+		FrontEndScript fe = nm.AddComponent<FrontEndScript>();
+		fe.skin = new GUISkin { name = "FrontEndSkin" };
+		fe.windowTexture = Tex("window", 32, 32);
+		fe.fullscreenTexture = Tex("fullscreen", 32, 32);
+		fe.quitTexture = Tex("quit", 32, 32);
+		fe.windowTextureText = Tex("windowText", 96, 16);
+		fe.fullscreenTextureText = Tex("fullscreenText", 96, 16);
+		fe.quitTextureText = Tex("quitText", 64, 16);
+		fe.yesButtonTexture = Tex("yes", 80, 40);
+		fe.noButtonTexture = Tex("no", 80, 40);
+		fe.areyousureyouwishtoquitTexture = Tex("areyousureyouwishtoquit", 400, 100);
+		fe.stopLocatingTexture = Tex("stopLocating", 45, 15);
+		return nm;
 	}
 }
