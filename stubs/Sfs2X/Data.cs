@@ -5,12 +5,6 @@ namespace Sfs2X.Entities.Data
 {
 	public interface ISFSObject
 	{
-		bool ContainsKey(string key);
-		void PutByte(string key, byte val);
-		void PutInt(string key, int val);
-		void PutFloat(string key, float val);
-		void PutUtfString(string key, string val);
-		void PutFloatArray(string key, float[] val);
 		byte GetByte(string key);
 		int GetInt(string key);
 		float GetFloat(string key);
@@ -25,7 +19,6 @@ namespace Sfs2X.Entities.Data
 
 		private T Get<T>(string key) { object v; return data.TryGetValue(key, out v) ? (T)v : default(T); }
 
-		public bool ContainsKey(string key) { return data.ContainsKey(key); }
 		public void PutByte(string key, byte val) { data[key] = val; }
 		public void PutInt(string key, int val) { data[key] = val; }
 		public void PutFloat(string key, float val) { data[key] = val; }

@@ -16,13 +16,9 @@ namespace Sfs2X.Entities
 		public int Id { get; internal set; }
 		public string Name { get; internal set; }
 		public string GroupId { get; internal set; }
-		public bool IsGame { get; internal set; }
 		public bool IsHidden { get; internal set; }
 		public bool IsPasswordProtected { get; internal set; }
-		public bool IsJoined { get; internal set; }
 		public int UserCount { get; internal set; }
-		public int MaxUsers { get; internal set; }
-		public int MaxSpectators { get; internal set; }
 		// Known only for joined rooms (as with the real server).
 		public List<User> UserList { get; private set; } = new List<User>();
 		public override string ToString() { return "[Room: " + Name + ", Id: " + Id + ", GroupId: " + GroupId + "]"; }
@@ -32,7 +28,6 @@ namespace Sfs2X.Entities
 	{
 		internal readonly List<Room> rooms = new List<Room>();
 		public List<Room> GetRoomList() { return new List<Room>(rooms); }
-		public Room GetRoomByName(string name) { return rooms.Find(r => r.Name == name); }
 		public Room GetRoomById(int id) { return rooms.Find(r => r.Id == id); }
 	}
 

@@ -33,11 +33,6 @@ namespace Sfs2X.Requests
 		internal override JsonObject Message() { return new JsonObject { ["t"] = "join", ["name"] = name }; }
 	}
 
-	public class LeaveRoomRequest : BaseRequest
-	{
-		internal override JsonObject Message() { return new JsonObject { ["t"] = "leave" }; }
-	}
-
 	public class RoomExtension
 	{
 	}
@@ -57,7 +52,6 @@ namespace Sfs2X.Requests
 	{
 		private readonly RoomSettings settings;
 		private readonly bool autoJoin;
-		public CreateRoomRequest(RoomSettings settings) : this(settings, false, null) { }
 		public CreateRoomRequest(RoomSettings settings, bool autoJoin, Room roomToLeave) { this.settings = settings; this.autoJoin = autoJoin; }
 		internal override JsonObject Message()
 		{

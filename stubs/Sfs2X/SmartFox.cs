@@ -26,9 +26,6 @@ namespace Sfs2X
 		public Room LastJoinedRoom { get; private set; }
 		public RoomManager RoomManager { get; private set; } = new RoomManager();
 		public UserManager UserManager { get; private set; } = new UserManager();
-		public List<Room> RoomList { get { return RoomManager.GetRoomList(); } }
-		public Room GetRoomByName(string name) { return RoomManager.GetRoomByName(name); }
-		public Room GetRoomById(int id) { return RoomManager.GetRoomById(id); }
 
 		public SmartFox() : this(false) { }
 		public SmartFox(bool debug) { Debug = debug; Logger = new Logger(this); }
@@ -135,9 +132,6 @@ namespace Sfs2X
 			if (r == null) { r = new Room { Id = id }; RoomManager.rooms.Add(r); }
 			r.Name = (string)n["name"];
 			r.GroupId = (string)n["group"];
-			r.IsGame = (bool)n["game"];
-			r.MaxUsers = (int)n["max"];
-			r.MaxSpectators = (int)n["spec"];
 			r.UserCount = (int)n["count"];
 			return r;
 		}
@@ -186,7 +180,6 @@ namespace Sfs2X
 					room = GetRoom(m["room"]);
 					room.UserList.Clear();
 					foreach (JsonNode u in m["room"]["users"].AsArray()) room.UserList.Add(GetUser(u));
-					room.IsJoined = true;
 					LastJoinedRoom = room;
 					Dispatch(SFSEvent.ROOM_JOIN, "room", room);
 					break;
@@ -207,7 +200,6 @@ namespace Sfs2X
 					room.UserList.Remove(user);
 					if (user.IsItMe)
 					{
-						room.IsJoined = false;
 						room.UserList.Clear();
 						if (LastJoinedRoom == room) LastJoinedRoom = null;
 					}

@@ -121,8 +121,7 @@ public class SmartFoxServer
 
 	private static JsonObject RoomJson(Room r, bool withUsers)
 	{
-		JsonObject o = new JsonObject { ["id"] = r.Id, ["name"] = r.Name, ["group"] = r.Group, ["game"] = r.IsGame,
-			["max"] = r.MaxUsers, ["spec"] = r.MaxSpectators, ["count"] = r.Users.Count };
+		JsonObject o = new JsonObject { ["id"] = r.Id, ["name"] = r.Name, ["group"] = r.Group, ["count"] = r.Users.Count };
 		if (withUsers)
 		{
 			JsonArray users = new JsonArray();
@@ -184,9 +183,6 @@ public class SmartFoxServer
 				else Join(c, r);
 				break;
 			}
-			case "leave":
-				LeaveRoom(c);
-				break;
 			case "pub":
 				if (c.Room == null) break;
 				foreach (Client u in c.Room.Users)

@@ -5,12 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AnimationEvent
 	{
-		public float time, floatParameter;
-		public int intParameter;
+		public float time;
 		public string functionName, stringParameter;
 		public Object objectReferenceParameter;
 	}
@@ -27,7 +26,6 @@ namespace UnityEngine
 
 	public class AnimationState : TrackedReference
 	{
-		internal Animation owner;
 		internal string queued;
 		public string name;
 		public AnimationClip clip;
@@ -59,7 +57,7 @@ namespace UnityEngine
 		}
 		AnimationState Add(AnimationClip c, string name)
 		{
-			return States[name] = new AnimationState { owner = this, name = name, clip = c, wrapMode = c.wrapMode };
+			return States[name] = new AnimationState { name = name, clip = c, wrapMode = c.wrapMode };
 		}
 		// A state for every asked name: a clip the scene did not give is a blank one second long.
 		public AnimationState this[string name]
@@ -68,7 +66,6 @@ namespace UnityEngine
 		}
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(States.Values).GetEnumerator(); }
 
-		public bool isPlaying { get { foreach (AnimationState s in States.Values) if (s.enabled) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s; return States.TryGetValue(name, out s) && s.enabled; }
 
 		// stops the other states of its layer
@@ -97,7 +94,6 @@ namespace UnityEngine
 			s.enabled = true;
 			s.weight = targetWeight;
 		}
-		public void Stop() { foreach (AnimationState s in States.Values) Stop(s); }
 		public void Stop(string name) { Stop(this[name]); }
 		static void Stop(AnimationState s) { s.enabled = false; s.time = 0; s.weight = 0; s.queued = null; }
 		public void Sample() { }
@@ -132,21 +128,11 @@ namespace UnityEngine
 					if (at > from && at <= to && (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong || cycle == 0)) SendEvent(e);
 				}
 		}
+		// the game's handlers take the event's object reference
 		void SendEvent(AnimationEvent e)
 		{
 			foreach (Component c in gameObject.comps.ToArray())
-			{
-				System.Reflection.MethodInfo m = c is MonoBehaviour ? Engine.Method(c.GetType(), e.functionName) : null;
-				if (m == null) continue;
-				System.Reflection.ParameterInfo[] ps = m.GetParameters();
-				object arg = null;
-				if (ps.Length == 1)
-				{
-					Type t = ps[0].ParameterType;
-					arg = t == typeof(AnimationEvent) ? e : t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter : t == typeof(int) ? (object)e.intParameter : e.objectReferenceParameter;
-				}
-				Engine.Call(c, e.functionName, arg);
-			}
+				if (c is MonoBehaviour) Engine.Call(c, e.functionName, e.objectReferenceParameter);
 		}
 	}
 
@@ -162,6 +148,6 @@ namespace UnityEngine
 			startedAt = Time.time;
 			Console.WriteLine("sound: " + (clip != null ? clip.name : "(none)"));
 		}
-		public void Stop() { startedAt = float.NegativeInfinity; }
 	}
+
 }

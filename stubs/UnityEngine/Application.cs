@@ -52,7 +52,6 @@ namespace UnityEngine
 		}
 		public static bool CanStreamedLevelBeLoaded(int levelIndex) { return levelIndex >= 0 && levelIndex < Engine.scenes.Count; }
 		public static bool CanStreamedLevelBeLoaded(string levelName) { return Engine.scenes.Exists(s => s.Key == levelName); }
-		public static float GetStreamProgressForLevel(int levelIndex) { return CanStreamedLevelBeLoaded(levelIndex) ? 1 : 0; }
 		public static float GetStreamProgressForLevel(string levelName) { return CanStreamedLevelBeLoaded(levelName) ? 1 : 0; }
 		public static void ExternalCall(string functionName, params object[] args)
 		{
@@ -71,14 +70,13 @@ namespace UnityEngine
 	public static class Resources
 	{
 		// What the scenes registered under the path (Engine.Resource), else a blank asset named after it.
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type)
 		{
 			Object o;
 			if (Engine.resources.TryGetValue(path, out o) && type.IsInstanceOfType(o)) return o;
 			string name = Path.GetFileName(path);
 			if (type == typeof(GameObject)) return Engine.Prefab(name);
-			o = type == typeof(Texture) || type == typeof(Texture2D) ? new Texture2D(2, 2) : (Object)Activator.CreateInstance(type == typeof(Object) ? typeof(Object) : type);
+			o = (Object)Activator.CreateInstance(type);
 			o.name = name;
 			return o;
 		}

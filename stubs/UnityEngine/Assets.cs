@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): assets - textures, materials, fonts, meshes, clips; missing art is a named blank.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { ARGB32, RGB24, Alpha8 }
+	public enum TextureFormat { ARGB32 }
 
 	public class Texture : Object
 	{
@@ -52,7 +51,6 @@ namespace UnityEngine
 	public class PhysicMaterial : Object
 	{
 		public float bounciness;
-		public PhysicMaterial() { }
 		public PhysicMaterial(string name) { this.name = name; }
 	}
 }

@@ -3,7 +3,7 @@
 // Host API (used by the player, the scene files and the tests; not Unity API):
 //   Engine.RegisterScene(name, builder)   add a level in build order (index = order of registration; same name replaces)
 //   Engine.LoadLevel(index | name)        build a level now (Application.LoadLevel waits for the end of the frame)
-//   Engine.Step(n = 1)                    run n frames of Engine.FixedStep (0.02 s) scaled by Time.timeScale
+//   Engine.Step()                         run one frame of Engine.FixedStep (0.02 s) scaled by Time.timeScale
 //   Engine.Reset()                        destroy everything (prefabs too), time 0, input, GUI, network cleared
 //                                         (registered scenes and settings stay)
 //   Engine.KeyDown(name) / KeyUp(name)    hold / release a key by Unity name ("space", "up", "a", "left shift", ...)
@@ -50,7 +50,7 @@ namespace UnityEngine
 		internal static GameObject pointed;
 		static double fixedAccum;
 
-		internal class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+		internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
 		public static void RegisterScene(string name, Action builder)
 		{
@@ -281,11 +281,7 @@ namespace UnityEngine
 		}
 
 		// ---- the frame
-		public static void Step(int frames = 1)
-		{
-			for (int i = 0; i < frames; i++) Frame();
-		}
-		static void Frame()
+		public static void Step()
 		{
 			Time.Advance(FixedStep);
 			foreach (MonoBehaviour mb in Behaviours())
@@ -304,9 +300,8 @@ namespace UnityEngine
 			foreach (Invocation inv in invokes.ToArray())
 			{
 				if (inv.at > Time.time + 1e-5f || !invokes.Contains(inv)) continue;
-				if (inv.repeat > 0) inv.at += inv.repeat; else invokes.Remove(inv);
-				if (inv.owner.destroyed) invokes.Remove(inv);
-				else Message(inv.owner, inv.method);
+				invokes.Remove(inv);
+				if (!inv.owner.destroyed) Message(inv.owner, inv.method);
 			}
 			Resume(UpdateReady);
 			foreach (Animation a in Live<Animation>()) if (a.enabled) a.Advance(Time.deltaTime);
@@ -463,7 +458,7 @@ namespace UnityEngine
 
 		// Resolves "ClassName" across the loaded assemblies (the game is Assembly-CSharp).
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-		internal static Type FindType(string name, bool required = true)
+		internal static Type FindType(string name)
 		{
 			Type cached;
 			if (types.TryGetValue(name, out cached)) return cached;
@@ -474,8 +469,7 @@ namespace UnityEngine
 					try { t = Array.Find(asm.GetTypes(), x => x.Name == name && typeof(Component).IsAssignableFrom(x)); } catch (ReflectionTypeLoadException) { }
 				if (t != null && typeof(Component).IsAssignableFrom(t)) return types[name] = t;
 			}
-			if (required) throw new ArgumentException("No component class named " + name);
-			return null;
+			throw new ArgumentException("No component class named " + name);
 		}
 	}
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { StretchToFill }
 	public enum TextAlignment { Left, Center, Right }
 
 	// One thing drawn by an OnGUI pass: kind (label, button, box, texture, toggle, window), text, texture name, screen rect.
@@ -70,7 +70,6 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, string text) { Record("label", text, null, position); }
-		public static void Label(Rect position, Texture image) { Record("label", null, image, position); }
 		public static void Box(Rect position, string text) { Record("box", text, null, position); }
 		public static void Box(Rect position, Texture image) { Record("box", null, image, position); }
 		public static bool Button(Rect position, string text) { return Record("button", text, null, position); }
@@ -92,7 +91,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class GUILayoutOption { internal float width = -1; }
+	public sealed class GUILayoutOption { }
 
 	// Layout: elements flow down the current area (or across inside a horizontal group), 20 px high.
 	public static class GUILayout
@@ -102,24 +101,23 @@ namespace UnityEngine
 		const float LineH = 20;
 
 		static Area Current { get { if (areas.Count == 0) areas.Push(new Area { r = new Rect(0, 0, Screen.width, Screen.height) }); return areas.Peek(); } }
-		static Rect Next(string text, GUILayoutOption[] options, float h = LineH)
+		static Rect Next(string text)
 		{
 			Area a = Current;
 			float w = text != null ? text.Length * 8 + 8 : 20;
-			foreach (GUILayoutOption o in options) if (o.width >= 0) w = o.width;
-			Rect r = new Rect(a.r.x + a.x, a.r.y + a.y, a.horizontal ? w : Math.Max(w, a.r.width - a.x), h);
-			if (a.horizontal) { a.x += w; a.rowH = Math.Max(a.rowH, h); } else a.y += h;
+			Rect r = new Rect(a.r.x + a.x, a.r.y + a.y, a.horizontal ? w : Math.Max(w, a.r.width - a.x), LineH);
+			if (a.horizontal) { a.x += w; a.rowH = Math.Max(a.rowH, LineH); } else a.y += LineH;
 			return r;
 		}
 
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption { width = width }; }
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 		public static GUILayoutOption MinWidth(float minWidth) { return new GUILayoutOption(); }
 		public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }
 		public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption(); }
 
-		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text, null, Next(text, options)); }
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", text, null, Next(text, options)); }
-		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Record("button", text, null, Next(text, options)); }
+		public static void Label(string text) { GUI.Record("label", text, null, Next(text)); }
+		public static void Label(string text, GUIStyle style) { GUI.Record("label", text, null, Next(text)); }
+		public static bool Button(string text) { return GUI.Record("button", text, null, Next(text)); }
 		public static void Space(float pixels) { Area a = Current; if (a.horizontal) a.x += pixels; else a.y += pixels; }
 		public static void FlexibleSpace() { }
 
@@ -139,7 +137,7 @@ namespace UnityEngine
 		public static void EndVertical() { Area v = areas.Pop(); Grow(v.outer, v.r.width, v.y); }
 		static void Grow(Area a, float w, float h) { if (a.horizontal) { a.x += w; a.rowH = Math.Max(a.rowH, h); } else a.y += h; }
 
-		public static Rect Window(int id, Rect clientRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options)
+		public static Rect Window(int id, Rect clientRect, GUI.WindowFunction func, string text)
 		{
 			GUI.Record("window", text, null, clientRect);
 			areas.Push(new Area { r = new Rect(clientRect.x, clientRect.y + LineH, clientRect.width, clientRect.height - LineH) });

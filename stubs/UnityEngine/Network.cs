@@ -8,7 +8,7 @@ namespace UnityEngine
 	public enum NetworkPeerType { Disconnected, Server, Client }
 	public enum NetworkConnectionError { NoError = 0, ConnectionFailed = 15 }
 	public enum ConnectionTesterStatus { Undetermined = -2, PrivateIPNoNATPunchthrough = 1, PublicIPIsConnectable = 3 }
-	public enum RPCMode { Server = 0, Others = 1, All = 2 }
+	public enum RPCMode { All = 2 }
 
 	[AttributeUsage(AttributeTargets.Method)] public sealed class RPC : Attribute { }
 
@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		internal int index;
 		public string ipAddress { get { return Network.Address; } }
-		public int port { get { return Network.serverPort; } }
 		public override string ToString() { return index.ToString(); }
 	}
 
@@ -32,7 +31,7 @@ namespace UnityEngine
 	public class NetworkView : Behaviour
 	{
 		// Calls the [RPC] method on this object's scripts (every mode reaches this one process once).
-		public void RPC(string name, RPCMode mode, params object[] args)
+		public void RPC(string name, RPCMode mode)
 		{
 			foreach (Component c in gameObject.comps.ToArray())
 			{
@@ -41,7 +40,7 @@ namespace UnityEngine
 				{
 					MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 					if (m == null || m.GetCustomAttribute<RPC>() == null) continue;
-					try { m.Invoke(c, args); } catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
+					try { m.Invoke(c, null); } catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
 					break;
 				}
 			}

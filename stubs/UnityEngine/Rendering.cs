@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): renderers, mesh filter, particles, GUITexture and the perspective Camera.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -25,7 +24,6 @@ namespace UnityEngine
 		public Material material { get { Own(); return sharedMaterials[0]; } set { ownCopy = true; sharedMaterial = value; } }
 		public Material[] materials { get { Own(); return sharedMaterials; } set { ownCopy = true; sharedMaterials = value; } }
 	}
-	public class MeshRenderer : Renderer { }
 	public class TrailRenderer : Renderer { }
 
 	public class MeshFilter : Component
