@@ -1,4 +1,5 @@
-// Stand-in for the Unity editor's build settings: the levels in build order; each is built in its own file under Scenes/.
+// Stand-in for the Unity editor's build settings: the levels in build order; each is built in its own file under Scenes/,
+// with the builders below.
 using UnityEngine;
 
 public static partial class Scenes
@@ -16,5 +17,24 @@ public static partial class Scenes
 		Engine.RegisterScene("MasterServerLobby", BuildMasterServerLobby);
 		Engine.RegisterScene("MainMenu", BuildMainMenu);
 		Engine.RegisterScene("Billboard", BuildBillboard);
+	}
+
+	// blank art with a name, for every scene
+	static Texture2D Tex(string name, int w = 2, int h = 2) { return new Texture2D(w, h) { name = name }; }
+
+	// an object at a local position, shown (a renderer) if asked; Hit: shown, and the pointer hits it (a collider)
+	static GameObject Obj(string name, Vector3 pos, Transform parent = null, bool shown = false)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent;
+		go.transform.localPosition = pos;
+		if (shown) go.AddComponent<Renderer>();
+		return go;
+	}
+	static GameObject Hit(string name, Vector3 pos, Transform parent = null)
+	{
+		GameObject go = Obj(name, pos, parent, true);
+		go.AddComponent<BoxCollider>();
+		return go;
 	}
 }

@@ -19,14 +19,7 @@ namespace Sfs2X.Core
 		public const string LOGIN = "login";
 		public const string LOGIN_ERROR = "loginError";
 		public const string LOGOUT = "logout";
-		public const string ROOM_ADD = "roomAdd";
-		public const string ROOM_REMOVE = "roomRemove";
-		public const string ROOM_CREATION_ERROR = "roomCreationError";
 		public const string ROOM_JOIN = "roomJoin";
-		public const string ROOM_JOIN_ERROR = "roomJoinError";
-		public const string USER_ENTER_ROOM = "userEnterRoom";
-		public const string USER_EXIT_ROOM = "userExitRoom";
-		public const string USER_COUNT_CHANGE = "userCountChange";
 		public const string PUBLIC_MESSAGE = "publicMessage";
 		public const string EXTENSION_RESPONSE = "extensionResponse";
 		public SFSEvent(string type, Hashtable args) : base(type, args) { }

@@ -5,10 +5,7 @@ namespace Sfs2X.Entities
 {
 	public class User
 	{
-		public int Id { get; internal set; }
 		public string Name { get; internal set; }
-		public bool IsItMe { get; internal set; }
-		public override string ToString() { return "[User: " + Name + ", Id: " + Id + "]"; }
 	}
 
 	public class Room

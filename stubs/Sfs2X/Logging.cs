@@ -4,7 +4,7 @@ using Sfs2X.Core;
 
 namespace Sfs2X.Logging
 {
-	public enum LogLevel { DEBUG = 100, WARN = 300 }
+	public enum LogLevel { DEBUG = 100 }
 
 	public class Logger
 	{

@@ -94,8 +94,8 @@ namespace Sfs2X
 			IsConnected = false;
 			Clear();
 			Logger.Log(LogLevel.DEBUG, "Connection lost: " + reason);
-			if (now) Dispatch(SFSEvent.CONNECTION_LOST, "reason", reason);
-			else Enqueue(() => Dispatch(SFSEvent.CONNECTION_LOST, "reason", reason));
+			if (now) Dispatch(SFSEvent.CONNECTION_LOST);
+			else Enqueue(() => Dispatch(SFSEvent.CONNECTION_LOST));
 		}
 
 		private void Clear()
@@ -109,7 +109,7 @@ namespace Sfs2X
 
 		public void Send(BaseRequest request)
 		{
-			if (socket == null || !IsConnected) { Logger.Log(LogLevel.WARN, "Not connected: " + request.GetType().Name + " not sent"); return; }
+			if (socket == null || !IsConnected) return;
 			JsonObject m = request.Message();
 			Logger.Log(LogLevel.DEBUG, "Sending " + request.GetType().Name);
 			socket.Send(m.ToJsonString());
@@ -119,9 +119,8 @@ namespace Sfs2X
 		{
 			int id = (int)n["id"];
 			User u;
-			if (!users.TryGetValue(id, out u)) users[id] = u = new User { Id = id };
+			if (!users.TryGetValue(id, out u)) users[id] = u = new User();
 			u.Name = (string)n["name"];
-			u.IsItMe = MySelf != null ? MySelf.Id == id : false;
 			return u;
 		}
 
@@ -136,7 +135,7 @@ namespace Sfs2X
 			return r;
 		}
 
-		// Applies one server message to the client's state, then dispatches its event.
+		// Applies one server message to the client's state, then dispatches the events the game listens to.
 		private void Handle(JsonObject m)
 		{
 			Room room;
@@ -146,15 +145,14 @@ namespace Sfs2X
 				case "login":
 					if (!(bool)m["ok"])
 					{
-						Dispatch(SFSEvent.LOGIN_ERROR, "errorMessage", (string)m["err"], "errorCode", (short)1);
+						Dispatch(SFSEvent.LOGIN_ERROR, "errorMessage", (string)m["err"]);
 						break;
 					}
 					Clear();
 					MySelf = GetUser(m["user"]);
-					MySelf.IsItMe = true;
 					foreach (JsonNode r in m["rooms"].AsArray()) GetRoom(r);
 					UserManager.UserCount = (int)m["zoneUsers"];
-					Dispatch(SFSEvent.LOGIN, "user", MySelf, "data", new Sfs2X.Entities.Data.SFSObject());
+					Dispatch(SFSEvent.LOGIN);
 					break;
 				case "logout":
 					Clear();
@@ -164,17 +162,10 @@ namespace Sfs2X
 					UserManager.UserCount = (int)m["users"];
 					break;
 				case "roomAdd":
-					Dispatch(SFSEvent.ROOM_ADD, "room", GetRoom(m["room"]));
+					GetRoom(m["room"]);
 					break;
 				case "roomRemove":
-					room = RoomManager.GetRoomById((int)m["room"]);
-					if (room == null) break;
-					RoomManager.rooms.Remove(room);
-					if (LastJoinedRoom == room) LastJoinedRoom = null;
-					Dispatch(SFSEvent.ROOM_REMOVE, "room", room);
-					break;
-				case "createError":
-					Dispatch(SFSEvent.ROOM_CREATION_ERROR, "errorMessage", (string)m["err"], "errorCode", (short)1);
+					RoomManager.rooms.Remove(RoomManager.GetRoomById((int)m["room"]));
 					break;
 				case "join":
 					room = GetRoom(m["room"]);
@@ -183,39 +174,32 @@ namespace Sfs2X
 					LastJoinedRoom = room;
 					Dispatch(SFSEvent.ROOM_JOIN, "room", room);
 					break;
-				case "joinError":
-					Dispatch(SFSEvent.ROOM_JOIN_ERROR, "errorMessage", (string)m["err"], "errorCode", (short)1);
-					break;
 				case "enter":
 					room = RoomManager.GetRoomById((int)m["room"]);
 					user = GetUser(m["user"]);
 					if (room == null) break;
 					if (!room.UserList.Contains(user)) room.UserList.Add(user);
-					Dispatch(SFSEvent.USER_ENTER_ROOM, "user", user, "room", room);
 					break;
 				case "exit":
 					room = RoomManager.GetRoomById((int)m["room"]);
 					user = GetUser(m["user"]);
 					if (room == null) break;
 					room.UserList.Remove(user);
-					if (user.IsItMe)
+					if (user == MySelf)
 					{
 						room.UserList.Clear();
 						if (LastJoinedRoom == room) LastJoinedRoom = null;
 					}
-					Dispatch(SFSEvent.USER_EXIT_ROOM, "user", user, "room", room);
 					break;
 				case "count":
 					room = RoomManager.GetRoomById((int)m["room"]);
-					if (room == null) break;
-					room.UserCount = (int)m["count"];
-					Dispatch(SFSEvent.USER_COUNT_CHANGE, "room", room, "uCount", room.UserCount, "sCount", 0);
+					if (room != null) room.UserCount = (int)m["count"];
 					break;
 				case "pub":
-					Dispatch(SFSEvent.PUBLIC_MESSAGE, "room", RoomManager.GetRoomById((int)m["room"]), "sender", GetUser(m["sender"]), "message", (string)m["msg"]);
+					Dispatch(SFSEvent.PUBLIC_MESSAGE, "sender", GetUser(m["sender"]), "message", (string)m["msg"]);
 					break;
 				case "ext":
-					Dispatch(SFSEvent.EXTENSION_RESPONSE, "cmd", (string)m["cmd"], "params", SFSCodec.Decode(m["params"] as JsonObject), "sourceRoom", (int)m["room"]);
+					Dispatch(SFSEvent.EXTENSION_RESPONSE, "cmd", (string)m["cmd"], "params", SFSCodec.Decode(m["params"] as JsonObject));
 					break;
 			}
 		}

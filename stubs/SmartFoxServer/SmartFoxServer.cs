@@ -186,13 +186,13 @@ public class SmartFoxServer
 			case "pub":
 				if (c.Room == null) break;
 				foreach (Client u in c.Room.Users)
-					Send(u, new JsonObject { ["t"] = "pub", ["room"] = c.Room.Id, ["sender"] = UserJson(c), ["msg"] = (string)m["msg"] });
+					Send(u, new JsonObject { ["t"] = "pub", ["sender"] = UserJson(c), ["msg"] = (string)m["msg"] });
 				break;
 			case "ext":
 				// The room's extension: each command goes with its params to the other users in the sender's room.
 				if (c.Room == null) break;
 				foreach (Client u in c.Room.Users)
-					if (u != c) Send(u, new JsonObject { ["t"] = "ext", ["cmd"] = (string)m["cmd"], ["params"] = m["params"]?.DeepClone(), ["room"] = c.Room.Id });
+					if (u != c) Send(u, new JsonObject { ["t"] = "ext", ["cmd"] = (string)m["cmd"], ["params"] = m["params"]?.DeepClone() });
 				break;
 		}
 	}

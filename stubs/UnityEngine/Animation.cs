@@ -125,14 +125,10 @@ namespace UnityEngine
 				foreach (AnimationEvent e in s.clip.events.ToArray())
 				{
 					float at = cycle + e.time;
-					if (at > from && at <= to && (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong || cycle == 0)) SendEvent(e);
+					// the game's handlers take the event's object reference
+					if (at > from && at <= to && (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong || cycle == 0))
+						Engine.Send(gameObject, e.functionName, e.objectReferenceParameter);
 				}
-		}
-		// the game's handlers take the event's object reference
-		void SendEvent(AnimationEvent e)
-		{
-			foreach (Component c in gameObject.comps.ToArray())
-				if (c is MonoBehaviour) Engine.Call(c, e.functionName, e.objectReferenceParameter);
 		}
 	}
 

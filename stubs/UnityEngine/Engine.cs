@@ -46,7 +46,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
 		static List<MonoBehaviour> pendingAwake;
-		static object pendingLevel;
+		static int pendingLevel = -1;
 		internal static GameObject pointed;
 		static double fixedAccum;
 
@@ -80,7 +80,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); resources.Clear(); Exceptions.Clear();
-			pendingAwake = null; pendingLevel = null; pointed = null; fixedAccum = 0;
+			pendingAwake = null; pendingLevel = -1; pointed = null; fixedAccum = 0;
 			Time.Reset(); Input.Reset(); GUI.Reset(); Network.Reset(); Physics.Reset();
 			Application.loadedLevel = -1; Application.loadedLevelName = ""; Screen.fullScreen = false; QuitRequested = false;
 		}
@@ -88,7 +88,7 @@ namespace UnityEngine
 		public static void LoadLevel(int index)
 		{
 			foreach (GameObject go in objects.ToArray())
-				if (go.live && !go.transform.root.gameObject.keep && go.transform.parent == null) DestroyNow(go);
+				if (go.transform.parent == null && go.live && !go.keep) DestroyNow(go);
 			Application.loadedLevel = index;
 			Application.loadedLevelName = scenes[index].Key;
 			Deferred(scenes[index].Value);
@@ -100,7 +100,7 @@ namespace UnityEngine
 			if (i < 0) throw new ArgumentException("Level '" + name + "' is not in the build");
 			return i;
 		}
-		internal static void RequestLevel(object level) { pendingLevel = level; }
+		internal static void RequestLevel(int level) { pendingLevel = level; }
 
 		// Awake/OnEnable run once the builder (scene or Instantiate) has set every field, as Unity's loading does.
 		static void Deferred(Action build)
@@ -118,6 +118,10 @@ namespace UnityEngine
 				}
 			}
 		}
+		static void Awaken(MonoBehaviour mb)
+		{
+			if (pendingAwake != null) pendingAwake.Add(mb); else Wake(mb);
+		}
 		static void Wake(MonoBehaviour mb)
 		{
 			mb.awoken = true;
@@ -131,11 +135,7 @@ namespace UnityEngine
 			c.go = go;
 			go.comps.Add(c);
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null && go.live && go.activeFlag)
-			{
-				if (pendingAwake != null) pendingAwake.Add(mb);
-				else Wake(mb);
-			}
+			if (mb != null && go.live && go.activeFlag) Awaken(mb);
 			return c;
 		}
 
@@ -148,11 +148,11 @@ namespace UnityEngine
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null || mb.destroyed) continue;
-				if (value) { if (!mb.awoken) { if (pendingAwake != null) pendingAwake.Add(mb); else Wake(mb); } else if (mb.enabled) Call(mb, "OnEnable", null); }
+				if (value) { if (!mb.awoken) Awaken(mb); else if (mb.enabled) Call(mb, "OnEnable", null); }
 				else
 				{
 					if (mb.enabled && mb.awoken) Call(mb, "OnDisable", null);
-					foreach (Coroutine r in routines) if (r.owner == mb) r.done = true;
+					StopRoutines(mb);
 				}
 			}
 		}
@@ -170,14 +170,14 @@ namespace UnityEngine
 		static List<MonoBehaviour> Behaviours()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in objects.ToArray())
-				if (go.live) foreach (Component c in go.comps) if (c is MonoBehaviour) list.Add((MonoBehaviour)c);
+			foreach (GameObject go in LiveObjects()) foreach (Component c in go.comps) if (c is MonoBehaviour) list.Add((MonoBehaviour)c);
 			return list;
 		}
 		static bool Runnable(MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.enabled && mb.go.activeFlag && mb.go.live; }
 		internal static List<T> Live<T>() where T : Component
 		{
 			List<T> list = new List<T>();
+			// the type test first: live walks up to the root, and Live<Camera> runs for every Camera.main
 			foreach (GameObject go in objects.ToArray())
 				foreach (Component c in go.comps) if (c is T && !c.destroyed && go.activeFlag && go.live) list.Add((T)c);
 			return list;
@@ -261,6 +261,7 @@ namespace UnityEngine
 			c.frame = Time.frameCount;
 			if (w is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)w).seconds;
 		}
+		static void StopRoutines(MonoBehaviour mb) { foreach (Coroutine r in routines) if (r.owner == mb) r.done = true; }
 		static void Resume(Func<Coroutine, bool> ready)
 		{
 			foreach (Coroutine c in routines.ToArray())
@@ -301,29 +302,28 @@ namespace UnityEngine
 			{
 				if (inv.at > Time.time + 1e-5f || !invokes.Contains(inv)) continue;
 				invokes.Remove(inv);
-				if (!inv.owner.destroyed) Message(inv.owner, inv.method);
+				Message(inv.owner, inv.method);   // a destroyed owner's invokes are gone already
 			}
 			Resume(UpdateReady);
 			foreach (Animation a in Live<Animation>()) if (a.enabled) a.Advance(Time.deltaTime);
 			Broadcast("LateUpdate");
 			GUI.BeginPass();
-			foreach (MonoBehaviour mb in Behaviours())
-				if (mb.started && Runnable(mb) && Has(mb, "OnGUI")) { GUI.BeginCall(); Call(mb, "OnGUI", null); }
+			Broadcast("OnGUI", GUI.BeginCall);
 			GUI.EndPass();
 			Input.EndFrame();
 			foreach (KeyValuePair<Object, float> d in doomed.ToArray())
 				if (d.Value <= Time.time + 1e-5f) { doomed.Remove(d); DestroyNow(d.Key); }
-			if (pendingLevel != null)
+			if (pendingLevel >= 0)
 			{
-				object level = pendingLevel;
-				pendingLevel = null;
-				if (level is string) LoadLevel((string)level); else LoadLevel((int)level);
+				int level = pendingLevel;
+				pendingLevel = -1;
+				LoadLevel(level);
 			}
 		}
-		static void Broadcast(string name)
+		static void Broadcast(string name, Action before = null)
 		{
 			foreach (MonoBehaviour mb in Behaviours())
-				if (mb.started && Runnable(mb) && Has(mb, name)) Call(mb, name, null);
+				if (mb.started && Runnable(mb) && Has(mb, name)) { if (before != null) before(); Call(mb, name, null); }
 		}
 
 		// ---- destroy
@@ -351,7 +351,7 @@ namespace UnityEngine
 					Call(mb, "OnDestroy", null);
 				}
 				comp.go.comps.Remove(comp);
-				routines.ForEach(r => { if (r.owner == mb) r.done = true; });
+				StopRoutines(mb);
 				invokes.RemoveAll(i => i.owner == mb);
 			}
 			obj.destroyed = true;
@@ -360,7 +360,7 @@ namespace UnityEngine
 		// ---- Instantiate: deep copy of a hierarchy, references into the copy remapped
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
-			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
+			GameObject srcGo = Object.GameObjectOf(original);
 			if (srcGo == null)
 			{
 				Object copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
@@ -378,10 +378,6 @@ namespace UnityEngine
 					if (kv.Key is Component) CopyFields(kv.Key, kv.Value, map);
 				if (position.HasValue) root.transform.position = position.Value;
 				if (rotation.HasValue) root.transform.rotation = rotation.Value;
-				// the new components are queued for Awake in hierarchy order
-				if (pendingAwake != null)
-					foreach (KeyValuePair<Object, Object> kv in map)
-						if (kv.Value is MonoBehaviour && !pendingAwake.Contains((MonoBehaviour)kv.Value)) pendingAwake.Add((MonoBehaviour)kv.Value);
 			});
 			return original is GameObject ? root : map[original];
 		}
@@ -392,24 +388,17 @@ namespace UnityEngine
 			dst.tag = src.tag; dst.activeFlag = src.activeFlag;
 			map[src.transform] = dst.transform;
 			foreach (Component c in src.comps)
-				if (!(c is Transform) && !c.destroyed)
-				{
-					Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-					n.go = dst;
-					dst.comps.Add(n);
-					map[c] = n;
-				}
+				if (!(c is Transform) && !c.destroyed) map[c] = AddComponent(dst, c.GetType());   // Awake waits for Deferred
 			foreach (Transform child in src.transform.children) CopyTree(child.gameObject, map).transform.SetParentRaw(dst.transform);
 			return dst;
 		}
+		// Engine types copy all their fields; game types (components and [Serializable] classes) their public ones.
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
 		{
 			for (Type t = src.GetType(); t != null && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
-					bool engine = t.Assembly == typeof(Engine).Assembly;
-					if (!engine && !f.IsPublic) continue;
+					if (f.IsNotSerialized || f.IsInitOnly || !f.IsPublic && t.Assembly != typeof(Engine).Assembly) continue;
 					object v;
 					if (CopyValue(f.GetValue(src), map, out v)) f.SetValue(dst, v);
 				}
@@ -439,21 +428,11 @@ namespace UnityEngine
 			if (t.IsSerializable && t.Assembly != typeof(object).Assembly && !(v is Delegate))
 			{
 				object copy = Activator.CreateInstance(t, true);
-				CopyFieldsAll(v, copy, map);
+				CopyFields(v, copy, map);
 				result = copy;
 				return true;
 			}
 			return false;
-		}
-		static void CopyFieldsAll(object src, object dst, Dictionary<Object, Object> map)
-		{
-			for (Type t = src.GetType(); t != null && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
-					object v;
-					if (CopyValue(f.GetValue(src), map, out v)) f.SetValue(dst, v);
-				}
 		}
 
 		// Resolves "ClassName" across the loaded assemblies (the game is Assembly-CSharp).

@@ -41,17 +41,13 @@ namespace UnityEngine
 		public delegate void WindowFunction(int id);
 		public static Color color = Color.white, contentColor = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
-		static GUISkin defaultSkin;
+		static readonly GUISkin defaultSkin = new GUISkin { name = "Default" };
 		public static GUISkin skin;
 		internal static List<GUIItem> lastDrawn = new List<GUIItem>(), drawing = new List<GUIItem>();
 		internal static string clicked;
 
 		internal static void Reset() { lastDrawn = new List<GUIItem>(); drawing = new List<GUIItem>(); clicked = null; }
-		internal static void BeginPass()
-		{
-			drawing = new List<GUIItem>();
-			if (defaultSkin == null) defaultSkin = new GUISkin { name = "Default" };
-		}
+		internal static void BeginPass() { drawing = new List<GUIItem>(); }
 		// each script's OnGUI starts from the default GUI state
 		internal static void BeginCall()
 		{

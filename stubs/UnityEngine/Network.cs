@@ -35,14 +35,8 @@ namespace UnityEngine
 		{
 			foreach (Component c in gameObject.comps.ToArray())
 			{
-				if (!(c is MonoBehaviour)) continue;
-				for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-				{
-					MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-					if (m == null || m.GetCustomAttribute<RPC>() == null) continue;
-					try { m.Invoke(c, null); } catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
-					break;
-				}
+				MethodInfo m = c is MonoBehaviour ? Engine.Method(c.GetType(), name) : null;
+				if (m != null && m.GetCustomAttribute<RPC>() != null) Engine.Call(c, name, null);
 			}
 		}
 	}
@@ -109,8 +103,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
 		{
 			Object o = Object.Instantiate(prefab, position, rotation);
-			GameObject go = o as GameObject ?? ((Component)o).gameObject;
-			Engine.Send(go, "OnNetworkInstantiate", new NetworkMessageInfo());
+			Engine.Send(Object.GameObjectOf(o), "OnNetworkInstantiate", new NetworkMessageInfo());
 			return o;
 		}
 		public static void RemoveRPCs(NetworkPlayer player, int group) { }

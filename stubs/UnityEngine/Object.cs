@@ -8,7 +8,7 @@ namespace UnityEngine
 	public class Object
 	{
 		[NonSerialized] internal bool destroyed;
-		[NonSerialized] static int lastId;
+		static int lastId;
 		[NonSerialized] internal int id = NextId();
 		internal static int NextId() { return ++lastId; }
 		string objName = "";
@@ -30,9 +30,11 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+			GameObject go = GameObjectOf(target);
 			if (go) go.transform.root.gameObject.keep = true;
 		}
+		// the object itself, or the object a component sits on (null for assets)
+		internal static GameObject GameObjectOf(Object o) { return o as GameObject ?? (o as Component)?.gameObject; }
 	}
 
 	public sealed class GameObject : Object

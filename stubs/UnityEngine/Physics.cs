@@ -26,13 +26,12 @@ namespace UnityEngine
 	}
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
 	}
 	public class BoxCollider : Collider
 	{
-		public Vector3 center, size = Vector3.one;
+		public Vector3 size = Vector3.one;
 		internal override Vector3 Half { get { Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f; return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); } }
 	}
 
@@ -105,40 +104,36 @@ namespace UnityEngine
 				{
 					Collider a = cols[i], b = cols[j];
 					Rigidbody ra = bodies[i], rb = bodies[j];
-					if (ra == null && rb == null || ra == rb) continue;
+					if (ra == rb) continue;   // two static colliders, or parts of one body
 					Vector3 normal; float depth;   // normal points from b to a
 					if (!Overlap(a, b, out normal, out depth)) continue;
 					long key = ((long)Math.Min(a.id, b.id) << 32) | (uint)Math.Max(a.id, b.id);
 					now.Add(key);
 					bool trigger = a.isTrigger || b.isTrigger;
-					if (!trigger && !(ra && !ra.isKinematic) && !(rb && !rb.isKinematic)) continue;   // kinematic bodies do not collide
+					if (!trigger && !Moving(ra) && !Moving(rb)) continue;   // kinematic bodies do not collide
 					if (!trigger)
 					{
-						Resolve(ra, a, b, normal, depth);
-						Resolve(rb, b, a, -normal, depth);
+						Resolve(ra, rb, a, b, normal, depth);
+						Resolve(rb, ra, b, a, -normal, depth);
 					}
 					if (touching.Contains(key)) continue;
-					if (trigger)
-					{
-						Engine.Send(a.gameObject, "OnTriggerEnter", b);
-						Engine.Send(b.gameObject, "OnTriggerEnter", a);
-					}
-					else
-					{
-						Engine.Send(a.gameObject, "OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { thisCollider = a, otherCollider = b } } });
-						Engine.Send(b.gameObject, "OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { thisCollider = b, otherCollider = a } } });
-					}
+					Enter(a, b, trigger);
+					Enter(b, a, trigger);
 				}
 			touching = now;
 		}
+		static bool Moving(Rigidbody r) { return r && !r.isKinematic; }
+		static void Enter(Collider self, Collider other, bool trigger)
+		{
+			if (trigger) Engine.Send(self.gameObject, "OnTriggerEnter", other);
+			else Engine.Send(self.gameObject, "OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other } } });
+		}
 
 		// The moving body is pushed out along the normal and bounces on that axis.
-		static void Resolve(Rigidbody body, Collider self, Collider other, Vector3 normal, float depth)
+		static void Resolve(Rigidbody body, Rigidbody otherBody, Collider self, Collider other, Vector3 normal, float depth)
 		{
-			if (body == null || body.isKinematic) return;
-			Rigidbody otherBody = other.attachedRigidbody;
-			bool shared = otherBody != null && !otherBody.isKinematic;
-			body.transform.position += normal * (shared ? depth * 0.5f : depth);
+			if (!Moving(body)) return;
+			body.transform.position += normal * (Moving(otherBody) ? depth * 0.5f : depth);
 			float vn = Vector3.Dot(body.velocity, normal);
 			if (vn >= 0) return;
 			float e = ((self.sharedMaterial ? self.sharedMaterial.bounciness : 0) + (other.sharedMaterial ? other.sharedMaterial.bounciness : 0)) * 0.5f;
@@ -147,10 +142,8 @@ namespace UnityEngine
 
 		static Vector3 Center(Collider c)
 		{
-			if (c is SphereCollider) return c.transform.TransformPoint(((SphereCollider)c).center);
-			if (c is BoxCollider) return c.transform.TransformPoint(((BoxCollider)c).center);
-			if (c is CharacterController) return c.transform.TransformPoint(((CharacterController)c).center);
-			return c.transform.position;
+			CharacterController cc = c as CharacterController;
+			return cc ? cc.transform.TransformPoint(cc.center) : c.transform.position;
 		}
 		static bool Overlap(Collider a, Collider b, out Vector3 normal, out float depth)
 		{

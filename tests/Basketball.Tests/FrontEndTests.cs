@@ -7,12 +7,6 @@ public class FrontEndTests
 {
 	static TeamSelection TS { get { return TeamSelection.TheTeamSelection; } }
 
-	static void Press()
-	{
-		Engine.MouseButton(0, true); Game.Run();
-		Engine.MouseButton(0, false); Game.Run();
-	}
-
 	static void ToGameType() { Game.Load("FrontEnd"); Game.Run(230); }
 
 	static void ToComputerTeamSelect()
@@ -29,10 +23,7 @@ public class FrontEndTests
 		Game.Run(60);
 	}
 
-	static void WaitForLevel()
-	{
-		for (int i = 0; i < 150 && Application.loadedLevel == 0; i++) Game.Run();
-	}
+	static void WaitForLevel() { Game.Until(() => Application.loadedLevel != 0, 150); }
 
 	static string Texture(GameObject go) { return go.renderer.material.mainTexture.name; }
 
@@ -108,12 +99,12 @@ public class FrontEndTests
 	{
 		ToGameType();
 		Engine.MousePosition(998, 26);
-		Press();
+		Game.Press();
 		Assert.True(Screen.fullScreen);
-		Press();
+		Game.Press();
 		Assert.False(Screen.fullScreen);
 		Engine.MousePosition(26, 26);
-		Press();
+		Game.Press();
 		Assert.True(Game.Drew("areyousureyouwishtoquit"));
 		Assert.True(FrontEndScript.TheFrontEnd.theBlocker.active);
 		Engine.Click("no");
@@ -123,7 +114,7 @@ public class FrontEndTests
 		Game.Run(60);
 		Engine.PointAt(null);
 		Engine.MousePosition(20, 755);
-		Press();
+		Game.Press();
 		Assert.Equal(State.Initialize, TS.SelectionState);
 		Assert.Equal(445f, Camera.main.transform.position.z, 1);
 	}
@@ -136,7 +127,7 @@ public class FrontEndTests
 		WaitForLevel();
 		Game.Run(20);
 		Engine.MousePosition(26, 26);
-		Press();
+		Game.Press();
 		Assert.True(ErrorBoxManager.pauseGame);
 		Game.Run(2);
 		Assert.True(Game.Drew("areyousureyouwishtoquit"));

@@ -1,4 +1,5 @@
 // Test helper: loads a player scene the way the player does, and drives it with the player's input.
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,13 +19,26 @@ public static class Game
 
 	public static void Run(int frames = 1) { for (int i = 0; i < frames; i++) Engine.Step(); }
 
+	// Runs frames until done or the frames are spent (`frame` in place of a plain Run); whether done.
+	public static bool Until(Func<bool> done, int frames, Action frame = null)
+	{
+		for (int i = 0; i < frames && !done(); i++) if (frame != null) frame(); else Run();
+		return done();
+	}
+
 	public static bool Drew(string text) { return Engine.Drawn.Any(d => d.Text == text || d.Texture == text); }
 
-	// Point at an object and click it with the left mouse button, as `point NAME`, `press`, `release` do.
+	// The left mouse button down for a frame and up for a frame, as `press`, `run`, `release`, `run` do.
+	public static void Press()
+	{
+		Engine.MouseButton(0, true); Run();
+		Engine.MouseButton(0, false); Run();
+	}
+
+	// Point at an object and click it, as `point NAME` then Press.
 	public static void ClickObject(string name)
 	{
 		Engine.PointAt(GameObject.Find(name));
-		Engine.MouseButton(0, true); Run();
-		Engine.MouseButton(0, false); Run();
+		Press();
 	}
 }

@@ -30,14 +30,14 @@ public class MatchTests
 	// runs until done; after a stoppage the human brings the ball in with E, as the player must
 	static void Until(Func<bool> done, int frames = 3000)
 	{
-		for (int i = 0; i < frames && !done(); i++)
+		int i = 0;
+		Assert.True(Game.Until(done, frames, () =>
 		{
-			bool inbound = i % 25 == 0 && TM && TM.Ready && TM.GetGameState() == EGameState.GS_PostPlay && Human.HasBall;
+			bool inbound = i++ % 25 == 0 && TM && TM.Ready && TM.GetGameState() == EGameState.GS_PostPlay && Human.HasBall;
 			if (inbound) Engine.KeyDown("e");
 			Game.Run();
 			if (inbound) Engine.KeyUp("e");
-		}
-		Assert.True(done());
+		}));
 	}
 
 	static void Key(string key, int frames)
@@ -126,9 +126,10 @@ public class MatchTests
 	public void J7_ABasketThroughTheRimScoresWithSoundAndFireworks()
 	{
 		StartShot(5);
-		int home = TM.HomeStats.Score;
+		int home = TM.HomeStats.Score, threes = HumanStats.ThreePoints;
 		string printed = DropThroughRim();
 		Assert.Equal(home + 2, TM.HomeStats.Score);
+		Assert.Equal(threes, HumanStats.ThreePoints);
 		Assert.Contains("sound: score2pt", printed);
 		Assert.Contains("sound: swish", printed);
 		Assert.NotNull(GameObject.Find("DoFirework"));
@@ -244,16 +245,14 @@ public class MatchTests
 
 	// rules
 
-	[Theory]
-	[InlineData(9.5f, 3)]
-	[InlineData(5f, 2)]
-	public void AShotFromBeyondEightMetresCountsThree(float distance, int points)
+	[Fact]
+	public void AShotFromBeyondEightMetresCountsThree()
 	{
-		StartShot(distance);
+		StartShot(9.5f);
 		int home = TM.HomeStats.Score, threes = HumanStats.ThreePoints;
 		DropThroughRim();
-		Assert.Equal(home + points, TM.HomeStats.Score);
-		Assert.Equal(threes + (points == 3 ? 1 : 0), HumanStats.ThreePoints);
+		Assert.Equal(home + 3, TM.HomeStats.Score);
+		Assert.Equal(threes + 1, HumanStats.ThreePoints);
 	}
 
 	[Fact]

@@ -20,29 +20,19 @@ public class NetworkTests
 		Assert.True(PreparedStateChangeMessage.UnitTest());
 	}
 
+	// offline this machine is Home against the Computer, and what it sends is applied here: an RPC, a score update
+	// (the points go to the shooter's team)
 	[Fact]
-	public void OfflineThisMachineIsHomeAgainstTheComputer()
+	public void OfflineThisMachineIsHomeAndWhatItSendsIsAppliedHere()
 	{
-		Arena();
+		TeamManager tm = Arena();
 		Assert.False(NetworkManager.Connected);
 		Assert.Equal(TeamSide.TS_Home, NetworkManager.GetMyTeamSide());
 		Assert.Equal("Computer", NetworkManager.GetOpponentUserName());
-	}
-
-	[Fact]
-	public void AnRpcIsAppliedLocally()
-	{
-		Arena();
 		NetworkManager.SendRPC(RPCType.RPC_StopClock, ' ', 0);
 		Assert.False(MainGUI.ClockActive);
 		NetworkManager.SendRPC(RPCType.RPC_StartClock, ' ', 0);
 		Assert.True(MainGUI.ClockActive);
-	}
-
-	[Fact]
-	public void AScoreUpdateAddsThePointsToTheShootersTeam()
-	{
-		TeamManager tm = Arena();
 		NetworkManager.SendScoreUpdate(2, 3);
 		Assert.Equal(0, tm.HomeStats.Score);
 		Assert.Equal(3, tm.VisitorStats.Score);
@@ -65,16 +55,13 @@ public class NetworkTests
 		Assert.False(NetworkManager.Error);
 	}
 
+	// AIControl picks court spots with it as a list index: the top is never drawn, the last index is
 	[Fact]
-	public void MyRandomIntRangeNeverReachesItsTop()
+	public void MyRandomIntRangeExcludesItsTop()
 	{
-		bool sawTop = false, sawBottom = false, sawOne = false;
-		for (int i = 0; i < 200; i++)
-		{
-			int r = MyRandom.Range(0, 2);
-			sawTop |= r == 2; sawBottom |= r == 0; sawOne |= r == 1;
-		}
+		bool sawTop = false, sawLast = false;
+		for (int i = 0; i < 200; i++) { int r = MyRandom.Range(0, 3); sawTop |= r == 3; sawLast |= r == 2; }
 		Assert.False(sawTop);
-		Assert.True(sawBottom && sawOne);
+		Assert.True(sawLast);
 	}
 }

@@ -82,13 +82,7 @@ public class OnlineTests : IDisposable
 	// frames run much faster than the sockets: run them until the network has answered
 	bool Until(Func<bool> done, int frames = 1500)
 	{
-		for (int i = 0; i < frames && !done(); i++)
-		{
-			Game.Run();
-			foreach (Client u in users) u.Sfs.ProcessEvents();
-			Thread.Sleep(1);
-		}
-		return done();
+		return Game.Until(done, frames, () => { Game.Run(); foreach (Client u in users) u.Sfs.ProcessEvents(); Thread.Sleep(1); });
 	}
 
 	// the front end with the game's interface on this test's server, then vs player

@@ -30,23 +30,18 @@ public class StartScenesTests
 		Assert.Equal("Unrecognized team.", b.GetTeamName(2));
 	}
 
+	// not the server: the names swap sides; a malformed player tag goes to BadPlayerData and lands on the first player
 	[Fact]
-	public void GameDataSentLaterSetsPlayersFromTheOtherSide()
+	public void GameDataSentLaterSetsPlayersFromTheOtherSideAndMalformedTagsLandOnTheFirst()
 	{
 		BootStrap b = StartBootStrap();
-		Send(b, "<server>0</server><avatarName>Ann</avatarName><otherAvatarName>Bob</otherAvatarName><b_skill_3>9</b_skill_3><teamName1>Hoopers</teamName1>");
+		Send(b, "<server>0</server><avatarName>Ann</avatarName><otherAvatarName>Bob</otherAvatarName><b_skill_3>9</b_skill_3><teamName1>Hoopers</teamName1>"
+			+ "<c_skill_2>8</c_skill_2><avatar_c_3>4</avatar_c_3>");
 		Assert.Equal("Bob", b.GetPlayer(0).avatarData.characterName);
 		Assert.Equal("Ann", b.GetPlayer(2).avatarData.characterName);
 		Assert.Equal(9, b.GetPlayer(2).skill_Shooting);
 		Assert.Equal("Hoopers", b.teamName1);
 		Assert.True(b.Done);
-	}
-
-	[Fact]
-	public void MalformedPlayerTagGoesToBadPlayerDataAndLandsOnTheFirstPlayer()
-	{
-		BootStrap b = StartBootStrap();
-		Send(b, "<c_skill_2>8</c_skill_2><avatar_c_3>4</avatar_c_3>");
 		Assert.Equal(8, b.GetPlayer(0).skill_Dunking);
 		Assert.Equal(4, b.GetPlayer(0).avatarData.pants);
 	}

@@ -15,6 +15,9 @@ public class HalfTimeReport : MonoBehaviour
 	bool m_otherReady = false;
 	float m_timeLeft = 0.0f;
 
+	// the colour of the numbers, as AdvanceLabel takes it
+	static readonly string kNumberColor = "@" + BuildColorString( 1.0f, 0.85f, 0.0f, 1.0f );
+
 	public static string BuildColorString( float r, float g, float b, float a )
 	{
 		return HexByte( r ) + HexByte( g ) + HexByte( b ) + HexByte( a );
@@ -23,6 +26,12 @@ public class HalfTimeReport : MonoBehaviour
 	static string HexByte( float value )
 	{
 		return ( (int)( Mathf.Clamp01( value ) * 255.0f + 0.5f ) ).ToString( "x2" );
+	}
+
+	// player 0, 1 home, 2, 3 visitor
+	static PlayerStatistics PlayerStats( int player )
+	{
+		return TeamManager.GetTeamManager().stats[ player / 2 ].GetPlayerStats( player % 2 );
 	}
 
 	// The results handed to ExternalCall( "closeAndReturn" ); finished is false when the user quits before the end.
@@ -37,7 +46,7 @@ public class HalfTimeReport : MonoBehaviour
 		results += "<visitorTeam>" + bs.GetTeamName( 1 ) + "</visitorTeam><visitorScore>" + tm.VisitorStats.Score + "</visitorScore>";
 		for( int i = 0; i < 4; i++ )
 		{
-			PlayerStatistics s = ( i < 2 ? tm.HomeStats : tm.VisitorStats ).GetPlayerStats( i % 2 );
+			PlayerStatistics s = PlayerStats( i );
 			results += "<player id=\"" + bs.GetPlayer( i ).id + "\" points=\"" + s.Score + "\" attempts=\"" + s.Attempts +
 				"\" blocks=\"" + s.Blocks + "\" passes=\"" + s.Passes + "\" steals=\"" + s.Steals +
 				"\" rebounds=\"" + s.Rebounds + "\" threePoints=\"" + s.ThreePoints + "\"/>";
@@ -77,17 +86,16 @@ public class HalfTimeReport : MonoBehaviour
 		Application.LoadLevel( 0 );
 	}
 
+	// applied here too, through PlayerHalftimeReady
 	void Continue()
 	{
-		m_iAmReady = true;
 		NetworkManager.SendRPC( RPCType.RPC_PlayerHalftimeReady, (char)NetworkManager.GetMyTeamSide(), 0 );
-		CheckAllReady();
 	}
 
 	void CheckAllReady()
 	{
 		// the computer is always ready
-		if( !m_showHalftime || !m_iAmReady || !( m_otherReady || !NetworkManager.Connected ) )
+		if( !m_showHalftime || !m_iAmReady || ( NetworkManager.Connected && !m_otherReady ) )
 			return;
 
 		m_showHalftime = false;
@@ -111,12 +119,11 @@ public class HalfTimeReport : MonoBehaviour
 
 	string PlayerLine( int player )
 	{
-		TeamManager tm = TeamManager.GetTeamManager();
-		PlayerStatistics s = ( player < 2 ? tm.HomeStats : tm.VisitorStats ).GetPlayerStats( player % 2 );
+		PlayerStatistics s = PlayerStats( player );
 		string name = ( player % 2 == 0 ) ? BootStrap.TheBootstrap.GetPlayer( player ).avatarData.characterName : "Teammate";
-		string clr = BuildColorString( 1.0f, 0.85f, 0.0f, 1.0f );
-		return name + "  PTS:@" + clr + s.Score + "@! PAS:@" + clr + s.Passes + "@! ATM:@" + clr + s.Attempts + "@! BLK:@" + clr + s.Blocks +
-			"@! RBD:@" + clr + s.Rebounds + "@! STL:@" + clr + s.Steals + "@! 3PT:@" + clr + s.ThreePoints;
+		string clr = kNumberColor;
+		return name + "  PTS:" + clr + s.Score + "@! PAS:" + clr + s.Passes + "@! ATM:" + clr + s.Attempts + "@! BLK:" + clr + s.Blocks +
+			"@! RBD:" + clr + s.Rebounds + "@! STL:" + clr + s.Steals + "@! 3PT:" + clr + s.ThreePoints;
 	}
 
 	void OnGUI()
@@ -127,7 +134,7 @@ public class HalfTimeReport : MonoBehaviour
 
 		TeamManager tm = TeamManager.GetTeamManager();
 		BootStrap bs = BootStrap.TheBootstrap;
-		string clr = "@" + BuildColorString( 1.0f, 0.85f, 0.0f, 1.0f );
+		string clr = kNumberColor;
 		int home = tm.HomeStats.Score;
 		int visitor = tm.VisitorStats.Score;
 		int y = 40;

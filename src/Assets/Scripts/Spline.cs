@@ -1,31 +1,13 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 // A path through its control points (Catmull-Rom: it passes through every point, t from 0 at the first to 1 at the last).
-// The control points are the spline's children unless set in the inspector.
 public class Spline : MonoBehaviour
 {
 	public Transform[] m_controlPoints;
 
-	void Start()
-	{
-		if( m_controlPoints == null || m_controlPoints.Length == 0 )
-			CollectChildren();
-	}
-
-	void CollectChildren()
-	{
-		List<Transform> points = new List<Transform>();
-		foreach( Transform child in transform )
-			points.Add( child );
-		m_controlPoints = points.ToArray();
-	}
-
 	// Puts every control point on the spline's own position: the path shrinks to that point and follows the spline's transform.
 	public void Reset()
 	{
-		if( m_controlPoints == null || m_controlPoints.Length == 0 )
-			CollectChildren();
 		foreach( Transform point in m_controlPoints )
 			point.position = transform.position;
 	}
@@ -37,9 +19,6 @@ public class Spline : MonoBehaviour
 
 	public Vector3 GetPosition( float t )
 	{
-		if( m_controlPoints == null || m_controlPoints.Length == 0 )
-			return transform.position;
-
 		float f = Mathf.Clamp01( t ) * ( m_controlPoints.Length - 1 );
 		int i = Mathf.Min( (int)f, Mathf.Max( m_controlPoints.Length - 2, 0 ) );
 		float u = f - i;

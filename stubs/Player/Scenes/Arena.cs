@@ -16,7 +16,6 @@ public static partial class Scenes
 			go.transform.localPosition = new Vector3(x, y, z);
 			return go;
 		}
-		internal static Texture2D Tex(string name, int w = 64, int h = 64) { return new Texture2D(w, h) { name = name }; }
 		static Material Mat(string name) { return new Material { name = name }; }
 		static BoxCollider Box(GameObject go, float sx, float sy, float sz, bool trigger, string material)
 		{
@@ -112,7 +111,7 @@ public static partial class Scenes
 			return spline;
 		}
 
-		static Camera Cam(string name, float x, float y, float z, float pitch, float yaw)
+		internal static Camera Cam(string name, float x, float y, float z, float pitch, float yaw)
 		{
 			GameObject go = Obj(name, null, x, y, z);
 			go.tag = "MainCamera";

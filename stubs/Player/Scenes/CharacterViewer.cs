@@ -9,7 +9,7 @@ public static partial class Scenes
 	// so the viewer holds two characters: a fourth registration would make TeamManager give the models controllers.
 	static void BuildCharacterViewer()
 	{
-		if (!GameObject.Find("NetworkManager")) new GameObject("NetworkManager").AddComponent<NetworkManager>();
+		if (!GameObject.Find("NetworkManager")) NetworkManagerObject(new GameObject("NetworkManager"));
 		new GameObject("TeamManagerPrefab").AddComponent<TeamManager>();
 
 		GameObject ball = new GameObject("BasketballPrefab");
@@ -21,9 +21,9 @@ public static partial class Scenes
 		new GameObject("BallShadow").AddComponent<Renderer>();
 		new GameObject("SoundClipObj").AddComponent<SoundScript>();
 		MainGUI gui = new GameObject("UIObject").AddComponent<MainGUI>();
-		gui.guiCamera = ViewerCamera("CameraGUI");
-		gui.gameCamera = ViewerCamera("CameraGame");
-		gui.halftimeCamera = ViewerCamera("CameraHalftime");
+		gui.guiCamera = Arena.Cam("CameraGUI", 0, 1, 4, 0, 180);
+		gui.gameCamera = Arena.Cam("CameraGame", 0, 1, 4, 0, 180);
+		gui.halftimeCamera = Arena.Cam("CameraHalftime", 0, 1, 4, 0, 180);
 
 		// the base model the generator copies: one child per part that takes a material, and the emitter CharacterGen stops
 		GameObject model = Engine.Prefab("base_0");
@@ -43,14 +43,5 @@ public static partial class Scenes
 			gen.characterName = name;
 			gen.useVisitorJersey = name == "character2_1";
 		}
-	}
-
-	static Camera ViewerCamera(string name)
-	{
-		GameObject go = new GameObject(name);
-		go.tag = "MainCamera";
-		go.transform.position = new Vector3(0, 1, 4);
-		go.transform.rotation = Quaternion.Euler(0, 180, 0);
-		return go.AddComponent<Camera>();
 	}
 }

@@ -6,21 +6,6 @@ public static partial class Scenes
 {
 	static void BuildFrontEnd()
 	{
-		Texture2D Tex(string name, int w = 2, int h = 2) { return new Texture2D(w, h) { name = name }; }
-		GameObject Obj(string name, Vector3 pos, Transform parent = null, bool shown = false)
-		{
-			GameObject go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent;
-			go.transform.localPosition = pos;
-			if (shown) go.AddComponent<Renderer>();
-			return go;
-		}
-		GameObject Hit(string name, Vector3 pos, Transform parent = null)
-		{
-			GameObject go = Obj(name, pos, parent, true);
-			go.AddComponent<BoxCollider>();
-			return go;
-		}
 		List<Texture2D> Textures(string prefix, int n)
 		{
 			List<Texture2D> list = new List<Texture2D>();
@@ -130,7 +115,6 @@ public static partial class Scenes
 	// The "NetworkManager" prefab's object: NetworkManager, ErrorBoxManager and FrontEndScript with its textures.
 	internal static GameObject NetworkManagerObject(GameObject nm)
 	{
-		Texture2D Tex(string name, int w, int h) { return new Texture2D(w, h) { name = name }; }
 		nm.AddComponent<NetworkManager>();
 		nm.AddComponent<ErrorBoxManager>();
 		FrontEndScript fe = nm.AddComponent<FrontEndScript>();

@@ -6,7 +6,7 @@ public static partial class Scenes
 	// The editor's arena menu; in the web player BootStrap.TheBootstrap (kept on the NetworkManager object) names the arena.
 	static void BuildLevelLoader()
 	{
-		new GameObject("NetworkManager").AddComponent<NetworkManager>();
-		new GameObject("LevelLoader").AddComponent<LevelLoader>().splashScreen = new Texture2D(2, 2) { name = "splashScreen" };
+		NetworkManagerObject(new GameObject("NetworkManager"));
+		new GameObject("LevelLoader").AddComponent<LevelLoader>().splashScreen = Tex("splashScreen");
 	}
 }

@@ -14,8 +14,7 @@ public static partial class Scenes
 
 		GameObject first = new GameObject("MainMenu");
 		MainMenu menu = first.AddComponent<MainMenu>();
-		menu.testButton = MenuQuad("TestButton", true).AddComponent<Button2D>();
-		menu.testButton.transform.parent = first.transform;
+		menu.testButton = Hit("TestButton", Vector3.zero, first.transform).AddComponent<Button2D>();
 		GameObject second = new GameObject("TeamScreen");
 		second.AddComponent<Screen2D>();
 		new GameObject("MenuManager").AddComponent<MenuManager>().screens = new Screen2D[] { menu, second.GetComponent<Screen2D>() };
@@ -36,11 +35,11 @@ public static partial class Scenes
 		ring.teamLogoPrefab = logo.transform;
 		ring.teamSelectButtonPrefab = button.transform;
 		ring.teamSelectButtonBackgroundPrefab = background.transform;
-		ring.selectionObject = MenuQuad("Selection", false);
+		ring.selectionObject = Obj("Selection", Vector3.zero, null, true);
 		ring.selectionObject.AddComponent<Element2D>();
-		ring.checkBoxSprite = MenuQuad("CheckBox", true).AddComponent<InteractiveElement2D>();
+		ring.checkBoxSprite = Hit("CheckBox", Vector3.zero).AddComponent<InteractiveElement2D>();
 		ring.checkBoxSprite.frames = new Vector2[] { new Vector2(0, 0), new Vector2(64, 0) };
-		ring.readySprite = MenuQuad("Ready", false).AddComponent<Element2D>();
+		ring.readySprite = Obj("Ready", Vector3.zero, null, true).AddComponent<Element2D>();
 		ring.selectionPulseSound = Engine.Sound("selectionPulse", 0.3f);
 		ring.scrollWoosh = Engine.Sound("scrollWoosh", 0.2f);
 		// nothing in the game sets the ring up: the scene opens the home ring, as the team screen's owner would
@@ -58,14 +57,5 @@ public static partial class Scenes
 		GameObject clouds = new GameObject("Clouds");
 		clouds.transform.position = new Vector3(0, 300, 500);
 		clouds.AddComponent<Clouds>();
-	}
-
-	// A menu quad: a renderer, and a collider when the pointer must hit it.
-	static GameObject MenuQuad(string name, bool hit)
-	{
-		GameObject go = new GameObject(name);
-		go.AddComponent<Renderer>();
-		if (hit) go.AddComponent<BoxCollider>();
-		return go;
 	}
 }

@@ -12,7 +12,7 @@ public static partial class Scenes
 		lobby.AddComponent<NetworkView>();
 		lobby.AddComponent<ConnectionGUI>();
 		ConnectionGUIMasterServer gui = lobby.AddComponent<ConnectionGUIMasterServer>();
-		gui.splashScreen = new Texture2D(2, 2) { name = "splashScreen" };
+		gui.splashScreen = Tex("splashScreen");
 		gui.prefab = Engine.Prefab("Court");
 		gui.character_1_1 = Engine.Prefab("character1_1");
 		gui.character_1_2 = Engine.Prefab("character1_2");

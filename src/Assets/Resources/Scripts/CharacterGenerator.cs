@@ -10,8 +10,6 @@ public class CharacterGenerator
 	const string kModelPath = "Characters/base_";
 	const string kMaterialPath = "Characters/Materials/";
 
-	static GameObject sBaseModel = null;
-
 	string m_modelPath;
 	List<string> m_parts = new List<string>();
 	List<string> m_materialPaths = new List<string>();
@@ -19,15 +17,10 @@ public class CharacterGenerator
 	GameObject m_model = null;
 	List<Material> m_materials = new List<Material>();
 
-	// the shared base model is loaded
+	// the base model is in Resources
 	public static bool ReadyToUse
 	{
-		get
-		{
-			if( sBaseModel == null )
-				sBaseModel = Resources.Load( kModelPath + 0, typeof( GameObject ) ) as GameObject;
-			return sBaseModel != null;
-		}
+		get { return Resources.Load( kModelPath + 0, typeof( GameObject ) ) != null; }
 	}
 
 	public static CharacterGenerator CreateWithMELTANIACharacterData( MELTANIACharacterData data, bool visitorJersey )
