@@ -155,14 +155,21 @@ public class OnlineTests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	[Fact]
-	public void AnOpenRoomIsJoinedAsVisitorOnlyItsUserHearsItHomeSetsClocksAndScoreAndItsLossIsFatal()
+	// another user's open room, joined by the game's vs player
+	Client JoinOpenRoom()
 	{
-		Client home = NewUser(), bystander = NewUser();
+		Client home = NewUser();
 		home.Sfs.Send(new CreateRoomRequest(new RoomSettings("elsewhere") { GroupId = "game", IsGame = true, MaxUsers = 2 }, true, null));
 		Assert.True(Until(() => home.Sfs.LastJoinedRoom != null));
 		PickVersusPlayer();
 		Assert.True(Until(() => TS.SelectionState == State.VersusTeamSelect));
+		return home;
+	}
+
+	[Fact]
+	public void AnOpenRoomIsJoinedAsVisitorOnlyItsUserHearsItHomeSetsClocksAndScoreAndItsLossIsFatal()
+	{
+		Client bystander = NewUser(), home = JoinOpenRoom();
 		Assert.Equal("elsewhere", NetworkManager.Manager.Interface.GetCurrentRoom());
 		Assert.Equal(TeamSide.TS_Visitor, NetworkManager.GetMyTeamSide());
 		Assert.Equal(RotatingTeamRing.PlayerType.LocalPlayer, TS.visitorTeamRing.ThePlayerType);
@@ -193,6 +200,27 @@ public class OnlineTests : IDisposable
 
 		home.Sfs.Disconnect();
 		Assert.True(Until(() => Game.Drew("Opponent has stopped responding")));
+	}
+
+	// the other machine's shot: its ball leaves the Home carrier's hands on the path, then bounces on the floor
+	[Fact]
+	public void TheBallOfTheOpponentsShotCollidesAfterItsPath()
+	{
+		Client home = JoinOpenRoom();
+		Game.Load("rooftop");
+		Assert.True(Until(() => TeamManager.GetTeamManager() != null && TeamManager.GetTeamManager().IAmReady));
+		home.SendRpc(RPCType.RPC_PlayerReady, TeamSide.TS_Home, (int)TeamSide.TS_Home);
+		Assert.True(Until(() => TeamManager.GetTeamManager().Ready));
+		home.Send("state", new PreparedStateChangeMessage { controllerId = 0, mState = CharacterState.BC_Idle, m_animation = "dribbleidle" });
+		home.SendRpc(RPCType.RPC_AttachBall, (TeamSide)CharacterState.BC_Idle, 0);
+		GameObject ball = GameObject.Find("BasketballPrefab");
+		Assert.True(Until(() => ball.transform.parent != null));
+		BasketballMessage shot = new BasketballMessage { followPath = true, position = ball.transform.position, pathVel = new Vector3(0, 5, 4), pathTimeT = 1, lastPasser = -1 };
+		home.Send("basketball", shot);
+		Assert.True(Until(() => BasketballScript.GetBasketballScript().IsOnPath()));
+		Until(() => false, 400);
+		Assert.Null(ball.transform.parent);
+		Assert.InRange(ball.transform.position.y, 0, 1);
 	}
 
 	[Fact]

@@ -730,6 +730,7 @@ public class BasketballScript : MonoBehaviour
                 mInitialVelocity = msg.pathVel;
                 mMakeShot = msg.pathMakeShot;
                 rigidbody.isKinematic = true;
+                rigidbody.detectCollisions = true;
                 m_bAllowBallUpdates = false;
                 lastCollisionPacket = null;
             }
