@@ -9,13 +9,22 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		string scene = "0";
+		string scene = "0", gameData = null;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--editor") Engine.IsEditor = true;
 			else if (args[i] == "--ip" && i + 1 < args.Length) Engine.IpAddress = args[++i];
+			else if (args[i] == "--gamedata" && i + 1 < args.Length) gameData = System.IO.File.ReadAllText(args[++i]);
 			else if (args[i] != "--") scene = args[i];
 		}
+		// as Unity does at each start; the tests keep the engine's fixed seed
+		UnityEngine.Random.seed = Environment.TickCount;
+		// the web page's part: it answers BootStrap's call for its attributes by sending its GameData to the BootStrap object
+		if (gameData != null) Engine.External = (name, _) =>
+		{
+			GameObject page = GameObject.Find("BootStrap");
+			if (name == "sendConfigurationAttributes" && page) page.SendMessage("attributeCallback", gameData);
+		};
 		Scenes.RegisterAll();
 		int index;
 		if (int.TryParse(scene, out index)) Engine.LoadLevel(index); else Engine.LoadLevel(scene);

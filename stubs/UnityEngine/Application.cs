@@ -56,6 +56,7 @@ namespace UnityEngine
 		public static void ExternalCall(string functionName, params object[] args)
 		{
 			Console.WriteLine("external: " + functionName + "(" + string.Join(", ", Array.ConvertAll(args, a => "" + a)) + ")");
+			if (Engine.External != null) Engine.External(functionName, args);
 		}
 		public static void Quit() { Engine.QuitRequested = true; }
 	}
@@ -92,6 +93,8 @@ namespace UnityEngine
 		{
 			this.url = url;
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
+			// in the web player a URL that begins with "/" is on the site the player came from: Application.dataPath here
+			if (url.StartsWith("/") && !File.Exists(path)) path = Application.dataPath + url;
 			bytes = !path.Contains("://") && File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
 			if (bytes.Length == 0) Debug.LogError("WWW: cannot read " + url);
 		}

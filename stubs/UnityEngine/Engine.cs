@@ -35,6 +35,8 @@ namespace UnityEngine
 		public const float FixedStep = 0.02f;
 		public static bool IsEditor, QuitRequested;
 		public static string IpAddress;
+		// the host page's answer to Application.ExternalCall (name, arguments), if the player gives one
+		public static Action<string, object[]> External;
 		public static string DataPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Data");
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		public static List<GUIItem> Drawn { get { return GUI.lastDrawn; } }

@@ -148,7 +148,6 @@ public class StartScenesTests
 	public void J20_BillboardCyclesTheListedImagesEveryThreeSeconds()
 	{
 		Game.Load("Billboard");
-		Engine.IsEditor = true;
 		Renderer board = GameObject.Find("Billboard").renderer;
 		HashSet<string> shown = new HashSet<string>();
 		Game.Run(6);
@@ -156,6 +155,7 @@ public class StartScenesTests
 		{
 			string now = board.material.mainTexture.name;
 			Assert.StartsWith("billboard", now);
+			Assert.Equal(8, board.material.mainTexture.width);
 			shown.Add(now);
 			Game.Run(140);
 			Assert.Equal(now, board.material.mainTexture.name);
