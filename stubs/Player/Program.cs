@@ -22,8 +22,8 @@ public static class Program
 		// the web page's part: it answers BootStrap's call for its attributes by sending its GameData to the BootStrap object
 		if (gameData != null) Engine.External = (name, _) =>
 		{
-			GameObject page = GameObject.Find("BootStrap");
-			if (name == "sendConfigurationAttributes" && page) page.SendMessage("attributeCallback", gameData);
+			GameObject page = name == "sendConfigurationAttributes" ? GameObject.Find("BootStrap") : null;
+			if (page) page.SendMessage("attributeCallback", gameData);
 		};
 		Scenes.RegisterAll();
 		int index;
