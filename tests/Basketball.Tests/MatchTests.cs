@@ -256,6 +256,17 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void ACappedShotFromBeyondTheFarBaselineEndsOnTheFloor()
+	{
+		StartShot(41);
+		Engine.KeyUp("space");
+		Until(() => !Human.HasBall && Ball.IsOnPath(), 60);
+		Until(() => !Ball.IsOnPath(), 300);
+		Game.Run(50);
+		Assert.True(Ball.transform.position.y > 0, "ball at " + Ball.transform.position);
+	}
+
+	[Fact]
 	public void TouchingAFallingShotIsGoaltendingAndCountsForTheShooter()
 	{
 		HumanHasBall();

@@ -141,7 +141,7 @@ public static partial class Scenes
 			if (!GameObject.Find("NetworkManager")) NetworkManagerObject(new GameObject("NetworkManager"));
 
 			// the floor, and the stands around it that keep a loose ball on the court
-			Box(Obj("Ground", null, 0, -0.5f, 0), 60, 1, 40, false, "Court");
+			Box(Obj("Ground", null, 0, -10, 0), 60, 20, 40, false, "Court");
 			foreach (float s in new[] { -1f, 1f })
 			{
 				Box(Obj("Stands", null, s * 30, 2, 0), 1, 6, 40, false, null);
