@@ -42,10 +42,13 @@ public static class Program
 			var lines = new System.Collections.Concurrent.BlockingCollection<string>();
 			new System.Threading.Thread(() => { string read; while ((read = Console.ReadLine()) != null) lines.Add(read); lines.CompleteAdding(); }) { IsBackground = true }.Start();
 			var frame = System.Diagnostics.Stopwatch.StartNew();
-			bool going = true;
-			while (going && !Engine.QuitRequested && (framesToWait > 0 || !lines.IsCompleted))
+			while (!Engine.QuitRequested && (framesToWait > 0 || !lines.IsCompleted))
 			{
-				while (going && framesToWait == 0 && lines.TryTake(out line)) going = Do(line);
+				if (framesToWait == 0 && lines.TryTake(out line))
+				{
+					if (!Do(line)) break;
+					continue;
+				}
 				int wait = (int)(Engine.FixedStep * 1000 - frame.ElapsedMilliseconds);
 				if (wait > 0) System.Threading.Thread.Sleep(wait);
 				frame.Restart();
