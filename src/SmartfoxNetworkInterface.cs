@@ -296,6 +296,8 @@ public class SmartfoxNetworkInterface : NetworkInterface
         if ( smartFox.UserManager.UserCount >= USER_CAPACITY )
         {
             Disconnect();
+            // hear this connection's loss now, before the next one's listeners are registered
+            smartFox.ProcessEvents();
             getNextServer();
             FindGame();
 

@@ -223,6 +223,22 @@ public class OnlineTests : IDisposable
 		Assert.InRange(ball.transform.position.y, 0, 1);
 	}
 
+	// a full server: the game leaves it for the next one on the list and logs in there
+	[Fact]
+	public void AFullServerHandsTheGameOnToTheNext()
+	{
+		SmartfoxNetworkInterface.USER_CAPACITY = 1;
+		try
+		{
+			PickVersusPlayer();
+			Assert.True(Until(() => SmartFoxConnection.Connection != null && SmartFoxConnection.Connection.IsConnected));
+			Assert.True(Until(() => !SmartFoxConnection.Connection.IsConnected));
+			SmartfoxNetworkInterface.USER_CAPACITY = 250;
+			Assert.True(Until(() => NetworkManager.UserCount() == 1));
+		}
+		finally { SmartfoxNetworkInterface.USER_CAPACITY = 250; }
+	}
+
 	[Fact]
 	public void LosingTheServerShowsConnectionLost()
 	{
