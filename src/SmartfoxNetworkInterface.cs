@@ -197,6 +197,8 @@ public class SmartfoxNetworkInterface : NetworkInterface
         smartFox.AddEventListener(SFSEvent.LOGIN_ERROR, OnLoginError);
         smartFox.AddEventListener(SFSEvent.LOGOUT, OnLogout);
         smartFox.AddEventListener(SFSEvent.ROOM_JOIN, OnJoinRoom);
+        smartFox.AddEventListener(SFSEvent.ROOM_JOIN_ERROR, OnJoinRoomError);
+        smartFox.AddEventListener(SFSEvent.ROOM_CREATION_ERROR, OnJoinRoomError);
         smartFox.AddEventListener(SFSEvent.PUBLIC_MESSAGE, OnPublicMessage);
         smartFox.AddEventListener(SFSEvent.EXTENSION_RESPONSE, OnExtensionResponse);
         smartFox.AddLogListener(LogLevel.DEBUG, OnDebugMessage);
@@ -382,6 +384,13 @@ public class SmartfoxNetworkInterface : NetworkInterface
             }
         }
     } // OnJoinRoom
+
+    // a refused join or room creation: the next join may go
+    private void OnJoinRoomError(BaseEvent evt)
+    {
+        Debug.Log("Room join error: " + (String)evt.Params["errorMessage"]);
+        isJoining = false;
+    } // OnJoinRoomError
 
     private void OnPublicMessage(BaseEvent evt)
     {

@@ -20,6 +20,8 @@ namespace Sfs2X.Core
 		public const string LOGIN_ERROR = "loginError";
 		public const string LOGOUT = "logout";
 		public const string ROOM_JOIN = "roomJoin";
+		public const string ROOM_JOIN_ERROR = "roomJoinError";
+		public const string ROOM_CREATION_ERROR = "roomCreationError";
 		public const string PUBLIC_MESSAGE = "publicMessage";
 		public const string EXTENSION_RESPONSE = "extensionResponse";
 		public SFSEvent(string type, Hashtable args) : base(type, args) { }

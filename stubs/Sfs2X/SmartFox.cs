@@ -174,6 +174,12 @@ namespace Sfs2X
 					LastJoinedRoom = room;
 					Dispatch(SFSEvent.ROOM_JOIN, "room", room);
 					break;
+				case "joinError":
+					Dispatch(SFSEvent.ROOM_JOIN_ERROR, "errorMessage", (string)m["err"]);
+					break;
+				case "createError":
+					Dispatch(SFSEvent.ROOM_CREATION_ERROR, "errorMessage", (string)m["err"]);
+					break;
 				case "enter":
 					room = RoomManager.GetRoomById((int)m["room"]);
 					user = GetUser(m["user"]);

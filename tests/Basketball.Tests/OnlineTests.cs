@@ -239,6 +239,20 @@ public class OnlineTests : IDisposable
 		finally { SmartfoxNetworkInterface.USER_CAPACITY = 250; }
 	}
 
+	// a join the server refuses does not stop the next: the auto-join room is joined once it is there
+	[Fact]
+	public void AnAutoJoinRoomRefusedAtFirstIsJoinedOnceItIsMade()
+	{
+		PickVersusPlayer();
+		Assert.True(Until(() => NetworkManager.UserCount() == 1));
+		NetworkManager.Manager.AutoJoinRoom = "rematch";
+		Until(() => false, 20);
+		Client other = NewUser();
+		other.Sfs.Send(new CreateRoomRequest(new RoomSettings("rematch") { GroupId = "game", IsGame = true, MaxUsers = 2 }, true, null));
+		Assert.True(Until(() => NetworkManager.UserCount() == 2));
+		Assert.Equal("rematch", NetworkManager.Manager.Interface.GetCurrentRoom());
+	}
+
 	[Fact]
 	public void LosingTheServerShowsConnectionLost()
 	{
