@@ -137,6 +137,11 @@ public class OnlineTests : IDisposable
 		// the match: the visitor hears the Home players and clocks, and its acks give the packet time
 		Assert.True(Until(() => TeamManager.GetTeamManager() != null && TeamManager.GetTeamManager().IAmReady));
 		visitor.SendRpc(RPCType.RPC_PlayerReady, TeamSide.TS_Visitor, (int)TeamSide.TS_Visitor);
+		// the loose ball goes to the visitor at its own rate, collisions or not
+		Assert.Null(GameObject.Find("BasketballPrefab").transform.parent);
+		int balls = visitor.Heard.FindAll(h => h.Key == "basketball").Count;
+		Until(() => false, 50);
+		Assert.InRange(visitor.Heard.FindAll(h => h.Key == "basketball").Count - balls, 10, 20);
 		Func<HeartBeatMessage> hb = () => visitor.Last<HeartBeatMessage>("heartbeat");
 		Assert.True(Until(() => hb().m_clock < 299 && Math.Abs(hb().m_clock - MainGUI.TheGUI.m_timeLeft) < 0.05f
 			&& Math.Abs(hb().m_shotClock - MainGUI.TheGUI.m_shotClockTimeLeft) < 0.05f));

@@ -254,6 +254,7 @@ public class BasketballScript : MonoBehaviour
     void Update()
     {
         UpdateTrail();
+        SendNetworkPacket();
 
         //The ball is loose: nobody is carrying it.
         if (gameObject.transform.parent == null)
@@ -644,7 +645,6 @@ public class BasketballScript : MonoBehaviour
 
         foreach (ContactPoint cp in colinfo.contacts)
         {
-            SendNetworkPacket();
             if (cp.otherCollider && cp.otherCollider.sharedMaterial)
             {
                 if (cp.otherCollider.name == "Ground")
