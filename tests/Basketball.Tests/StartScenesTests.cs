@@ -119,6 +119,7 @@ public class StartScenesTests
 		Assert.False(Game.Drew("Server Controls"));
 		Assert.True(ConnectionGUI.Connection.Connected);
 		Assert.Equal(2, ConnectionGUI.Connection.ConnectedCount);
+		Assert.True(ConnectionGUI.Connection.Ready);
 	}
 
 	[Fact]

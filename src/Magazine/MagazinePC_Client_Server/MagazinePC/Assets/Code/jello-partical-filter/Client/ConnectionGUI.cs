@@ -43,7 +43,7 @@ public class ConnectionGUI : MonoBehaviour
 	{
 		get
 		{
-			if (Network.connections.Length == 2)
+			if (Network.connections.Length == 1)
 				return true;
 			else
 				return false;
