@@ -7,12 +7,12 @@ public class MasterServerTestScript : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		MasterServer.ipAddress = "127.0.0.1";
+		MasterServer.ipAddress = masterServerIPAddress;
 	}
 	
 	void Awake()
 	{
-		MasterServer.ipAddress = "127.0.0.1";
+		MasterServer.ipAddress = masterServerIPAddress;
 		Network.InitializeServer(1, 25002, !Network.HavePublicAddress());
 		MasterServer.RegisterHost("Basketball", "samplehostgame");
 	}
