@@ -52,6 +52,12 @@ public class CharacterNameScript : MonoBehaviour
             return;
         }
 
+        // no target given yet, or its marker is not in the scene
+        if (!p3DMark)
+        {
+            return;
+        }
+
         CameraScript cs = Camera.main.GetComponent<CameraScript>();
         if (cs.CurrentMode == CameraScript.CameraMode.Normal)
         {
