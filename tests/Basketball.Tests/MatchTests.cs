@@ -293,6 +293,11 @@ public class MatchTests
 		float clock = Gui.m_timeLeft;
 		Game.Run(2);
 		Assert.Equal(clock, Gui.m_timeLeft);
+		// the AI teammate heads for one defensive spot and keeps to it
+		Vector3 heading = Human.TeammateScript.Velocity;
+		for (int i = 0; i < 10; i++, Game.Run())
+			if (Human.TeammateScript.Velocity != Vector3.zero)
+				Assert.True(Vector3.Angle(heading, Human.TeammateScript.Velocity) < 20, "heading " + heading + " then " + Human.TeammateScript.Velocity);
 		Assert.Equal(CharacterState.DF_Idle, Human.CurrentState);
 		Key("e", 1);
 		Assert.Equal(CharacterState.DF_Steal, Human.CurrentState);

@@ -462,7 +462,13 @@ public class AIControl : ControlInterface
                     positions.Add(point);
                 }
 
-                dest = positions[Random.Range(0, positions.Count)];
+                // pick one spot and keep to it (defending in play and a change of offense clear the timer)
+                if (mCampTimer <= 0)
+                {
+                    mRunToPosition = positions[Random.Range(0, positions.Count)];
+                    mCampTimer = kCampTime;
+                }
+                dest = mRunToPosition;
                 m_characterStateController.Motivation.FacePos = team.GetGoalPos(team.GetOpponent1(Owner));
             }
         }
