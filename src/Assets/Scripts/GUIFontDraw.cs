@@ -81,6 +81,8 @@ public class GUIFontDraw: MonoBehaviour
 			float textW = GetStringWidth(text);
 			x = ((int)(rect.width/2.0f) - ((textW*scale)/2.0f)) + rect.x;
 		}
+		// the offset above is on the screen; the pivot matrix below scales what is drawn from rect.x
+		x = rect.x + (x - rect.x) / scale;
 		
 		GUIUtility.ScaleAroundPivot(new Vector2(scale, scale), new Vector2(rect.x, rect.y));
 		Color origColor = GUI.color;
