@@ -18,8 +18,8 @@ public class IntroCameraMode : BaseCameraMode
 	{
 		base.Begin(script);
 		
-		GameObject player1_1 = TeamManager.GetTeamManager().character_1_1.gameObject;
-		GameObject player2_1 = TeamManager.GetTeamManager().character_2_1.gameObject;
+		GameObject player1_1 = TeamManager.GetTeamManager().character_1_1;
+		GameObject player2_1 = TeamManager.GetTeamManager().character_2_1;
 		
 		if ( player1_1 == null || player2_1 == null )
 		{
@@ -28,6 +28,8 @@ public class IntroCameraMode : BaseCameraMode
 		}
 		
 		SplineCameraMover mover = scriptOwner.gameObject.GetComponent<SplineCameraMover>();
+		if ( mover == null )
+			return;
 		Spline cameraPath = mover.cameraPath;
 		Spline cameraLookAtPath = mover.cameralookatPath;
 		
@@ -65,6 +67,8 @@ public class IntroCameraMode : BaseCameraMode
 			Time.timeScale = 0.7f;
 		
 		SplineCameraMover mover = scriptOwner.gameObject.GetComponent<SplineCameraMover>();
+		if ( mover == null )
+			return false;
 		Spline cameraLookAtPath = mover.cameralookatPath;
 		
 		cameraLookAtPath.transform.position = scriptOwner.BallObject.transform.position - new Vector3( 0 , 0 , 0);
