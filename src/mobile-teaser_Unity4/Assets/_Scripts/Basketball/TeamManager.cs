@@ -64,7 +64,7 @@ public class TeamManager : MonoBehaviour
             }
             else
             {
-                OtherPlayerReady = true;
+                m_bOtherPlayerReady = true;
             }
 
             if (m_bIAmReady == true && m_bOtherPlayerReady == true)
@@ -217,7 +217,7 @@ public class TeamManager : MonoBehaviour
             m_characterData.Add(MELTANIAPlayers.GetMELTANIAPlayer(BootStrap.TheBootstrap.GetPlayer(1).id));
         }
 
-        teamname1 = "player02";
+        teamname2 = "player02";
 
         stats.Add(new TeamStatistic());
         stats.Add(new TeamStatistic());
