@@ -1384,7 +1384,7 @@ public class CharacterStateController : MonoBehaviour {
 	
 	private void Update_MoveMidair() {
 		Vector3 vel = m_velocity;
-		transform.position += new Vector3( vel.x, 0, vel.y ) * m_midairSpeed * Time.deltaTime;
+		transform.position += new Vector3( vel.x, 0, vel.z ) * m_midairSpeed * Time.deltaTime;
 	}
 	
 	private void Update_MoveMidairTowardBall() {
@@ -2001,7 +2001,7 @@ public class CharacterStateController : MonoBehaviour {
 			Vector3 vDir = TeammateScript.Velocity;
 			vDir.y = 0;
 			float vMag = vDir.normalized.magnitude;
-			if( vMag > 1.0f ) {
+			if( vMag > 0.0f ) {
 				vDir = vDir.normalized * TeammateScript.m_runSpeed;
 			}
 			
@@ -2121,7 +2121,7 @@ public class CharacterStateController : MonoBehaviour {
 			listOfShots.Add( ShootAnim.SA_Skyhook );
 		}
 		
-		if( IsCovered() > 1.0f || distToBasket < 3.0f ) {
+		if( IsCovered() < 1.0f || distToBasket < 3.0f ) {
 			listOfShots.Add( ShootAnim.SA_Fadeaway );
 		}
 		
@@ -3214,7 +3214,7 @@ public class CharacterStateController : MonoBehaviour {
 	}
 	
 	float networkUpdatesPerSecond = 15; 
-	PlayerUpdateMessage   mLastMessage = new PlayerUpdateMessage();
+	PlayerUpdateMessage   mLastMessage = null;
 	
 	public void ReceiveUpdate( PlayerUpdateMessage msg ) {
 		if( IsMine() == false ) {
@@ -3225,6 +3225,7 @@ public class CharacterStateController : MonoBehaviour {
 				transform.rotation = msg.transform;
 				
 				m_fLastPacketTime = Time.realtimeSinceStartup;
+				mLastMessage = msg;
 				Debug.Log("m_fLastPacketTime == 0.0f");
 				return;
 			}
