@@ -91,10 +91,11 @@ public class SoundScript : MonoBehaviour
 				source.volume = volume;
 				source.pitch = pitch;
 				source.Play();
-				Destroy(new_obj, source.clip.length);
+				Destroy(new_obj, source.clip.length / pitch);
 				return;
 			}
 		}
+		Destroy(new_obj);
 		Debug.Log("MISSING SOUND: " + clipName);
 	}
 	
