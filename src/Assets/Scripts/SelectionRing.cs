@@ -143,7 +143,7 @@ public class TeamSelectorRing : MonoBehaviour {
 	    audioSource.volume = volume;
 	    audioSource.pitch = pitch;
 	    audioSource.Play();
-	    Destroy(soundGameObject, audioSource.clip.length); //Destroy the object after it has finished playing
+	    Destroy(soundGameObject, audioSource.clip.length / pitch); //Destroy the object after it has finished playing
 	}
 	
 	TeamButton CreateButton(string name, int id, int sx, int sy, bool flipY) {
@@ -404,6 +404,8 @@ public class TeamSelectorRing : MonoBehaviour {
 		}
 		
 		upButton.myButton.RemoveEventListener("press", OnPress);
+		upButton.myButton.RemoveEventListener("release", OnRelease);
+		downButton.myButton.RemoveEventListener("press", OnPress);
 		downButton.myButton.RemoveEventListener("release", OnRelease);
 		upButton.myButton.Disable();
 		downButton.myButton.Disable();
