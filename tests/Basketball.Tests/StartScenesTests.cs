@@ -24,6 +24,7 @@ public class StartScenesTests
 		Assert.Equal(7, b.GetPlayer(2).skill_BallHandling);
 		Assert.Equal(5, b.GetPlayer(1).skill_Ups);
 		Assert.Equal(3, b.GetPlayer(3).id);
+		Assert.Equal(1, b.GetPlayer(2).id);
 		Assert.Equal(2, b.GetPlayer(2).avatarData.shirt);
 		Assert.Equal(9876, b.teamId1);
 		Assert.Equal("Hawks", b.GetTeamName(1));

@@ -439,7 +439,6 @@ public class BootStrap : MonoBehaviour
 		{
 			BadPlayerData("ParseAvatar - Not valid player avatar info "+name);
 		}
-        playerInfo[team].id = 0;
 	}
 	
 	void ParseSkill(string name, string value)
