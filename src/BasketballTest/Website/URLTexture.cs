@@ -69,6 +69,7 @@ public class URLTexture : MonoBehaviour
                 yield return www;
 
                 textureList.Add(www.texture);
+                www.Dispose();
                 renderer.material.mainTexture = textureList[currentImage];
             }
         }
