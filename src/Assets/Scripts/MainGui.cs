@@ -606,6 +606,7 @@ public class MainGUI : MonoBehaviour
 					black.SetPixel( 1,1, Color.black );
 					black.Apply();
 				    GUI.DrawTexture( new Rect( 0,0, Screen.width, Screen.height ), black );
+					Destroy( black );
 					break;
 				}
 
@@ -706,6 +707,7 @@ public class MainGUI : MonoBehaviour
         filler.SetPixel( 1,1, Color.white );
         filler.Apply();
         GUI.DrawTexture( new Rect( 0,0, Screen.width, Screen.height ), filler );
+        Destroy( filler );
 
         GUI.DrawTexture( new Rect( Screen.width/2 - 244, Screen.height/2 - 68, 488, 137 ), loadingLogoTexture );
 
@@ -875,8 +877,8 @@ public class MainGUI : MonoBehaviour
 
 		GUILayout.BeginVertical( 
                 GUILayout.ExpandHeight( true ), 
-                GUILayout.Width(rect.height),
-                GUILayout.MinWidth(rect.height) );
+                GUILayout.Width(rect.width),
+                GUILayout.MinWidth(rect.width) );
 
 		GUILayout.BeginHorizontal( 
                 GUILayout.ExpandWidth( true ), 
