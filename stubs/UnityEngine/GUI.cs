@@ -6,6 +6,10 @@ namespace UnityEngine
 {
 	public enum ScaleMode { StretchToFill }
 	public enum TextAlignment { Left, Center, Right }
+	public enum EventType { Repaint }
+
+	// The one OnGUI pass of a frame stands for Unity's repaint event.
+	public class Event { public static Event current = new Event(); public EventType type = EventType.Repaint; }
 
 	// One thing drawn by an OnGUI pass: kind (label, button, box, texture, toggle, window), text, texture name, screen rect.
 	public class GUIItem

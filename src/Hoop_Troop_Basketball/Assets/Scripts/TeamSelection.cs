@@ -773,7 +773,9 @@ public class TeamSelection : MonoBehaviour {
 			GUI.DrawTexture(ScaleRect(new Rect(412.0f,668.0f,pWidth*progress,32)),seperatorBar);
 			GUI.color = oldColor;
 			
-			loadTimer +=Time.deltaTime;
+			// OnGUI runs for each event of a frame: count the frame's time once
+			if(Event.current.type == EventType.Repaint)
+				loadTimer +=Time.deltaTime;
 		
 		// Start level
 		if(!NetworkManager.Connected) {	
