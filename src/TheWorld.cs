@@ -28,7 +28,7 @@ public class TheWorld : MonoBehaviour
     public Vector3 character_2_1_pos = new Vector3(2, 0, -2);
     public Vector3 character_2_2_pos = new Vector3(2, 0, 2);
 
-    private MELTANIAStatList stats = new MELTANIAStatList();
+    private NBAStatList stats = new NBAStatList();
 
     public List<Material> uniforms = new List<Material>();
     private List<GameObject> mCrowd = new List<GameObject>();

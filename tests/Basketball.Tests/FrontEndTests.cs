@@ -88,8 +88,8 @@ public class FrontEndTests
 		Assert.True(Game.Drew("loadingbg"));
 		WaitForLevel();
 		Assert.Equal("rooftop", Application.loadedLevelName);
-		Assert.Equal((MELTANIATeams)home, FrontEndScript.TheFrontEnd.homeTeam);
-		Assert.Equal((MELTANIATeams)visitor, FrontEndScript.TheFrontEnd.visitorTeam);
+		Assert.Equal((NBATeams)home, FrontEndScript.TheFrontEnd.homeTeam);
+		Assert.Equal((NBATeams)visitor, FrontEndScript.TheFrontEnd.visitorTeam);
 		Assert.True(NetworkManager.Manager);
 		Assert.Empty(Engine.Exceptions);
 	}

@@ -132,7 +132,7 @@ public class OnlineTests : IDisposable
 		Assert.Equal((byte)'1', visitor.Rpc(RPCType.RPC_SelectArena).GetByte("charVal"));
 		visitor.SendRpc(RPCType.RPC_LevelLoaded, TeamSide.TS_Visitor, 1);
 		Assert.True(Until(() => Application.loadedLevelName == "rooftop"));
-		Assert.Equal((MELTANIATeams)team, FrontEndScript.TheFrontEnd.visitorTeam);
+		Assert.Equal((NBATeams)team, FrontEndScript.TheFrontEnd.visitorTeam);
 
 		// the match: the visitor hears the Home players and clocks, and its acks give the packet time
 		Assert.True(Until(() => TeamManager.GetTeamManager() != null && TeamManager.GetTeamManager().IAmReady));

@@ -82,7 +82,7 @@ public class StartScenesTests
 		Assert.Equal("CharacterGen1_1", tm.character_1_1.transform.parent.name);
 		Assert.Equal(0.03f, tm.character_1_1.transform.localScale.x, 4);
 		Assert.False(tm.character_1_1.GetComponentInChildren<ParticleEmitter>().emit);
-		Assert.Equal("meltania_0", Material("character1_1", "body-1"));
+		Assert.Equal("nba_0", Material("character1_1", "body-1"));
 		Assert.Equal("shirt_0", Material("character1_1", "shirt-1"));
 		Assert.Equal("shirt_1", Material("character2_1", "shirt-1"));
 		Assert.Equal(2, tm.CharactersLoadedCount());

@@ -15,8 +15,8 @@ public class FrontEndScript : MonoBehaviour
 	
 	public GUISkin skin;
 
-    public MELTANIATeams homeTeam;
-    public MELTANIATeams visitorTeam;
+    public NBATeams homeTeam;
+    public NBATeams visitorTeam;
 	
 	
 	

@@ -12,8 +12,8 @@ public class TeamStatDisplay : MonoBehaviour {
 	
 	public List<Texture2D> teamNames = new List<Texture2D>();
 	
-	MELTANIAStats currentStats;
-	MELTANIAStats targetStats;
+	NBAStats currentStats;
+	NBAStats targetStats;
 	
 	static float sizePerPoint = 0.65f;
 	
@@ -25,8 +25,8 @@ public class TeamStatDisplay : MonoBehaviour {
 	}
 	
 	void Awake() {
-		currentStats = new MELTANIAStats(MELTANIATeams.AtlantaHawks, 0, 0, 0, 0, 0);
-		targetStats = MELTANIAStatList.TeamStats(MELTANIATeams.AtlantaHawks);
+		currentStats = new NBAStats(NBATeams.AtlantaHawks, 0, 0, 0, 0, 0);
+		targetStats = NBAStatList.TeamStats(NBATeams.AtlantaHawks);
 		
 	}
 	
@@ -40,9 +40,9 @@ public class TeamStatDisplay : MonoBehaviour {
 			
 	}
 	
-	public void SetTeam(MELTANIATeams team) {
+	public void SetTeam(NBATeams team) {
 		currentStats = targetStats;
-		targetStats = MELTANIAStatList.TeamStats(team);
+		targetStats = NBAStatList.TeamStats(team);
 		updateTimer = 0;
 		teamNameObject.renderer.material.mainTexture = teamNames[(int)team];
 	}

@@ -493,19 +493,19 @@ public class BootStrap : MonoBehaviour
         {
             if (FrontEndScript.TheFrontEnd)
             {
-                return MELTANIAStatList.GetTeamName(FrontEndScript.TheFrontEnd.homeTeam);
+                return NBAStatList.GetTeamName(FrontEndScript.TheFrontEnd.homeTeam);
             }
 
-            return MELTANIAStatList.GetTeamName(MELTANIATeams.AtlantaHawks);
+            return NBAStatList.GetTeamName(NBATeams.AtlantaHawks);
         }
         else if (tid == 1)
         {
             if (FrontEndScript.TheFrontEnd)
             {
-                return MELTANIAStatList.GetTeamName(FrontEndScript.TheFrontEnd.visitorTeam);
+                return NBAStatList.GetTeamName(FrontEndScript.TheFrontEnd.visitorTeam);
             }
 
-            return MELTANIAStatList.GetTeamName(MELTANIATeams.AtlantaHawks);            
+            return NBAStatList.GetTeamName(NBATeams.AtlantaHawks);            
         }
         else
         {

@@ -207,7 +207,7 @@ public static partial class Scenes
 			// the team manager and the world that spawns the four players
 			Obj("TeamManagerPrefab", null, 0, 0, 0).AddComponent<TeamManager>().ballPoofPrefab = Engine.Prefab("BallPoof").transform;
 			TheWorld world = Obj("TheWorld", null, 0, 0, 0).AddComponent<TheWorld>();
-			foreach (MELTANIATeams team in System.Enum.GetValues(typeof(MELTANIATeams)))
+			foreach (NBATeams team in System.Enum.GetValues(typeof(NBATeams)))
 			{
 				world.uniforms.Add(Mat(team + "_home"));
 				world.uniforms.Add(Mat(team + "_away"));

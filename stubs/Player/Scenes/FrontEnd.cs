@@ -9,7 +9,7 @@ public static partial class Scenes
 		List<Texture2D> Textures(string prefix, int n)
 		{
 			List<Texture2D> list = new List<Texture2D>();
-			for (int i = 0; i < n; i++) list.Add(Tex(prefix + (MELTANIATeams)i));
+			for (int i = 0; i < n; i++) list.Add(Tex(prefix + (NBATeams)i));
 			return list;
 		}
 

@@ -39,14 +39,14 @@ public class CharacterGen : MonoBehaviour
 		while( TeamManager.GetTeamManager().Created == false )
 			yield return new WaitForFixedUpdate(); // yield to collect some more...
 			
-		// grab this game object's CharacterData object (which contains either MELTANIACharacterData or PlayerCharacterData)
+		// grab this game object's CharacterData object (which contains either NBACharacterData or PlayerCharacterData)
 	  CharacterData characterData = TeamManager.GetTeamManager().GetCharacterData( characterName );
 
 		// create the generator with this data
-		if( characterData is MELTANIACharacterData )
+		if( characterData is NBACharacterData )
 			{ 
-			  MELTANIACharacterData meltaniaData = characterData as MELTANIACharacterData;
-			  m_generator = CharacterGenerator.CreateWithMELTANIACharacterData( meltaniaData, useVisitorJersey );
+			  NBACharacterData nbaData = characterData as NBACharacterData;
+			  m_generator = CharacterGenerator.CreateWithNBACharacterData( nbaData, useVisitorJersey );
 			}
       else 
 			  if( characterData is PlayerCharacterData )

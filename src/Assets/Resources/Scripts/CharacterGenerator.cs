@@ -23,7 +23,7 @@ public class CharacterGenerator
 		get { return Resources.Load( kModelPath + 0, typeof( GameObject ) ) != null; }
 	}
 
-	public static CharacterGenerator CreateWithMELTANIACharacterData( MELTANIACharacterData data, bool visitorJersey )
+	public static CharacterGenerator CreateWithNBACharacterData( NBACharacterData data, bool visitorJersey )
 	{
 		// the home uniform of a team is an even colour index, its visitor uniform the odd one after it
 		int shirt = visitorJersey ? ( data.shirt | 1 ) : data.shirt;
@@ -32,7 +32,7 @@ public class CharacterGenerator
 		CharacterGenerator generator = new CharacterGenerator( 0 );
 		generator.AddPart( "shirt", "shirt_" + shirt );
 		generator.AddPart( "pants", "pants_" + pants );
-		generator.AddPart( "body", "meltania_" + data.id );
+		generator.AddPart( "body", "nba_" + data.id );
 		return generator;
 	}
 

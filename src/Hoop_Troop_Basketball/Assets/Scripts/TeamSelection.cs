@@ -220,8 +220,8 @@ public class TeamSelection : MonoBehaviour {
 				bLoadingLevel = true;
 				
 	
-				FrontEndScript.TheFrontEnd.homeTeam = (MELTANIATeams)homeTeamRing.SelectedTeam;
-				FrontEndScript.TheFrontEnd.visitorTeam = (MELTANIATeams)visitorTeamRing.SelectedTeam;
+				FrontEndScript.TheFrontEnd.homeTeam = (NBATeams)homeTeamRing.SelectedTeam;
+				FrontEndScript.TheFrontEnd.visitorTeam = (NBATeams)visitorTeamRing.SelectedTeam;
 				
 				Camera.main.transform.position = new Vector3(-1400.0f,-384.0f,267.0f);
 				hoopTroopLogo.SetActiveRecursively(true);
@@ -310,8 +310,8 @@ public class TeamSelection : MonoBehaviour {
 		// START! ARENA!
 			UISounds.PlaySound("ballbounce1", 1.0f, false);
 			
-			FrontEndScript.TheFrontEnd.homeTeam = (MELTANIATeams)homeTeamRing.SelectedTeam;
-			FrontEndScript.TheFrontEnd.visitorTeam = (MELTANIATeams)visitorTeamRing.SelectedTeam;
+			FrontEndScript.TheFrontEnd.homeTeam = (NBATeams)homeTeamRing.SelectedTeam;
+			FrontEndScript.TheFrontEnd.visitorTeam = (NBATeams)visitorTeamRing.SelectedTeam;
 			
 			Camera.main.transform.position = new Vector3(-1400.0f,-384.0f,267.0f);
 			hoopTroopLogo.SetActiveRecursively(true);
@@ -327,8 +327,8 @@ public class TeamSelection : MonoBehaviour {
 			selectedLevelIndex = newArena;
 			bLoadingLevel = true;
 			
-			FrontEndScript.TheFrontEnd.homeTeam = (MELTANIATeams)homeTeamRing.SelectedTeam;
-			FrontEndScript.TheFrontEnd.visitorTeam = (MELTANIATeams)visitorTeamRing.SelectedTeam;
+			FrontEndScript.TheFrontEnd.homeTeam = (NBATeams)homeTeamRing.SelectedTeam;
+			FrontEndScript.TheFrontEnd.visitorTeam = (NBATeams)visitorTeamRing.SelectedTeam;
 			
 			Camera.main.transform.position = new Vector3(-1400.0f,-384.0f,267.0f);
 			hoopTroopLogo.SetActiveRecursively(true);
@@ -803,8 +803,8 @@ public class TeamSelection : MonoBehaviour {
 			
 			if(bNetworkHomeReady && bNetworkVisitorReady) {
 					enabled = false;
-					FrontEndScript.TheFrontEnd.homeTeam = (MELTANIATeams)homeTeamRing.SelectedTeam;
-					FrontEndScript.TheFrontEnd.visitorTeam = (MELTANIATeams)visitorTeamRing.SelectedTeam;
+					FrontEndScript.TheFrontEnd.homeTeam = (NBATeams)homeTeamRing.SelectedTeam;
+					FrontEndScript.TheFrontEnd.visitorTeam = (NBATeams)visitorTeamRing.SelectedTeam;
 					NetworkManager.GameStarted = true;
 					Application.LoadLevel(arena);
 				}

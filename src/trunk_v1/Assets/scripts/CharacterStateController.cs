@@ -347,7 +347,7 @@ public class CharacterStateController : MonoBehaviour {
 	private void SetStats() {
 		if( FrontEndScript.TheFrontEnd != null ) {
 			if( (gameObject.name == "character1_1" || gameObject.name=="character1_2" ) ) {
-				MELTANIAStats stat = MELTANIAStatList.TeamStats( FrontEndScript.TheFrontEnd.homeTeam );
+				NBAStats stat = NBAStatList.TeamStats( FrontEndScript.TheFrontEnd.homeTeam );
 				mSkills[ 1 ] = stat.BallHandling;
 				mSkills[ 4 ] = stat.Dunking;
 				mSkills[ 2 ] = stat.Shooting;
@@ -360,7 +360,7 @@ public class CharacterStateController : MonoBehaviour {
 				}
 			}
 			if( (gameObject.name == "character2_1" || gameObject.name=="character2_2" ) ) {
-				MELTANIAStats stat = MELTANIAStatList.TeamStats( FrontEndScript.TheFrontEnd.visitorTeam );
+				NBAStats stat = NBAStatList.TeamStats( FrontEndScript.TheFrontEnd.visitorTeam );
 				mSkills[ 1 ] = stat.BallHandling;
 				mSkills[ 4 ] = stat.Dunking;
 				mSkills[ 2 ] = stat.Shooting;

@@ -152,30 +152,30 @@ public class TeamManager : MonoBehaviour
         {
             if (BootStrap.TheBootstrap.GetPlayer(0).id != -1)
             {
-                m_characterData.Add(MELTANIAPlayers.GetMELTANIAPlayer(BootStrap.TheBootstrap.GetPlayer(0).id));
+                m_characterData.Add(NBAPlayers.GetNBAPlayer(BootStrap.TheBootstrap.GetPlayer(0).id));
             }
             else
             {
                 m_characterData.Add(BootStrap.TheBootstrap.GetPlayer(0).avatarData);
             }
 
-            m_characterData.Add(MELTANIAPlayers.GetMELTANIAPlayer(BootStrap.TheBootstrap.GetPlayer(1).id));
+            m_characterData.Add(NBAPlayers.GetNBAPlayer(BootStrap.TheBootstrap.GetPlayer(1).id));
 
             if (BootStrap.TheBootstrap.GetPlayer(2).id != -1)
             {
-                m_characterData.Add(MELTANIAPlayers.GetMELTANIAPlayer(BootStrap.TheBootstrap.GetPlayer(2).id));
+                m_characterData.Add(NBAPlayers.GetNBAPlayer(BootStrap.TheBootstrap.GetPlayer(2).id));
             }
             else
             {
                 m_characterData.Add(BootStrap.TheBootstrap.GetPlayer(2).avatarData);
             }
 
-            m_characterData.Add(MELTANIAPlayers.GetMELTANIAPlayer(BootStrap.TheBootstrap.GetPlayer(3).id));
+            m_characterData.Add(NBAPlayers.GetNBAPlayer(BootStrap.TheBootstrap.GetPlayer(3).id));
 
             for (int i = 0; i < m_characterData.Count; i++)
             {
-                MELTANIACharacterData meltaniaCharacterData = m_characterData[i] as MELTANIACharacterData;
-                if (meltaniaCharacterData != null)
+                NBACharacterData nbaCharacterData = m_characterData[i] as NBACharacterData;
+                if (nbaCharacterData != null)
                 {
                     int colorIndex = 0;
                     if (FrontEndScript.TheFrontEnd != null)
@@ -187,8 +187,8 @@ public class TeamManager : MonoBehaviour
                             colorIndex++;
                         }
                     }
-                    meltaniaCharacterData.shirt = colorIndex;
-                    meltaniaCharacterData.pants = colorIndex;
+                    nbaCharacterData.shirt = colorIndex;
+                    nbaCharacterData.pants = colorIndex;
                 }
             }
         }
@@ -196,25 +196,25 @@ public class TeamManager : MonoBehaviour
         {
             if (BootStrap.TheBootstrap.GetPlayer(2).id != -1)
             {
-                m_characterData.Add(MELTANIAPlayers.GetMELTANIAPlayer(BootStrap.TheBootstrap.GetPlayer(2).id));
+                m_characterData.Add(NBAPlayers.GetNBAPlayer(BootStrap.TheBootstrap.GetPlayer(2).id));
             }
             else
             {
                 m_characterData.Add(BootStrap.TheBootstrap.GetPlayer(2).avatarData);
             }
 
-            m_characterData.Add(MELTANIAPlayers.GetMELTANIAPlayer(BootStrap.TheBootstrap.GetPlayer(3).id));
+            m_characterData.Add(NBAPlayers.GetNBAPlayer(BootStrap.TheBootstrap.GetPlayer(3).id));
 
             if (BootStrap.TheBootstrap.GetPlayer(0).id != -1)
             {
-                m_characterData.Add(MELTANIAPlayers.GetMELTANIAPlayer(BootStrap.TheBootstrap.GetPlayer(0).id));
+                m_characterData.Add(NBAPlayers.GetNBAPlayer(BootStrap.TheBootstrap.GetPlayer(0).id));
             }
             else
             {
                 m_characterData.Add(BootStrap.TheBootstrap.GetPlayer(0).avatarData);
             }
 
-            m_characterData.Add(MELTANIAPlayers.GetMELTANIAPlayer(BootStrap.TheBootstrap.GetPlayer(1).id));
+            m_characterData.Add(NBAPlayers.GetNBAPlayer(BootStrap.TheBootstrap.GetPlayer(1).id));
         }
 
         teamname2 = "player02";

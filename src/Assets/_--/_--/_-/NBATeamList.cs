@@ -1,4 +1,4 @@
-public enum MELTANIATeams
+public enum NBATeams
 {
     AtlantaHawks,
     BostonCeltics,
