@@ -52,9 +52,9 @@ public static partial class Scenes
 				logo.renderer.sharedMaterials = new[] { new Material { name = "LogoFrame" }, new Material { name = "Logo" } };
 				ring.logoSlots.Add(logo);
 			}
-			ring.UpButton = Hit(side + "Up", new Vector3(0, 170, -10), ring.transform).AddComponent<LORVEVIKButton>();
-			ring.DownButton = Hit(side + "Down", new Vector3(0, -170, -10), ring.transform).AddComponent<LORVEVIKButton>();
-			ring.checkBoxSprite = Hit(side + "Check", new Vector3(60, -100, -10), ring.transform).AddComponent<LORVEVIKCheckBox>();
+			ring.UpButton = Hit(side + "Up", new Vector3(0, 170, -10), ring.transform).AddComponent<Button3D>();
+			ring.DownButton = Hit(side + "Down", new Vector3(0, -170, -10), ring.transform).AddComponent<Button3D>();
+			ring.checkBoxSprite = Hit(side + "Check", new Vector3(60, -100, -10), ring.transform).AddComponent<CheckBox3D>();
 			ring.checkBoxSprite.checkOnTexture = Tex("checkOn");
 			ring.checkBoxSprite.checkOffTexture = Tex("checkOff");
 			TeamStatDisplay stats = Obj(side + "Stats", new Vector3(120, 0, 0), ring.transform).AddComponent<TeamStatDisplay>();

@@ -96,12 +96,12 @@ public class TeamSelection : MonoBehaviour {
 	private Color brightYellow = new Color(1.0f,1.0f,0.0f,1.0f);
 	private Color dullYellow = new Color(0.5f,0.5f,0.0f,1.0f);
 	public GameObject fadePlane;
-	private LORVEVIKTransform homeSelectorTransform  = new LORVEVIKTransform();
-	private LORVEVIKTransform visitorSelectorTransform = new LORVEVIKTransform();
+	private SerializableTransform homeSelectorTransform  = new SerializableTransform();
+	private SerializableTransform visitorSelectorTransform = new SerializableTransform();
 	
-	private LORVEVIKTransform versusTransform = new LORVEVIKTransform();
-	private LORVEVIKTransform locateOppenentTransform = new LORVEVIKTransform();
-	private LORVEVIKTransform locateOppenentProgressTransform = new LORVEVIKTransform();
+	private SerializableTransform versusTransform = new SerializableTransform();
+	private SerializableTransform locateOppenentTransform = new SerializableTransform();
+	private SerializableTransform locateOppenentProgressTransform = new SerializableTransform();
 	
 	private Vector2 scoreSize = new Vector2(16.0f,24.0f);
 	

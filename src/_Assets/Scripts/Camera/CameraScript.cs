@@ -27,7 +27,7 @@ public class CameraScript : MonoBehaviour
     bool bFirstUpdate = true;
 
 
-    public List<LORVEVIKTransform> staticDunkCameraLocations = new List<LORVEVIKTransform>();
+    public List<SerializableTransform> staticDunkCameraLocations = new List<SerializableTransform>();
 
     public BasketballScript BallScript { get { return bbscript; } }
     public GameObject BallObject { get { return ballObject; } }
