@@ -24,17 +24,17 @@ public class InteractiveElement2D : Element2D
 {
 	public int id;
 	bool disabled;
-	List<KeyValuePair<string, Action<EVREBEXEvent>>> listeners;
+	List<KeyValuePair<string, Action<MouseEvent2D>>> listeners;
 
-	public void AddEventListener(string type, Action<EVREBEXEvent> handler)
+	public void AddEventListener(string type, Action<MouseEvent2D> handler)
 	{
-		if (listeners == null) listeners = new List<KeyValuePair<string, Action<EVREBEXEvent>>>();
-		listeners.Add(new KeyValuePair<string, Action<EVREBEXEvent>>(type, handler));
+		if (listeners == null) listeners = new List<KeyValuePair<string, Action<MouseEvent2D>>>();
+		listeners.Add(new KeyValuePair<string, Action<MouseEvent2D>>(type, handler));
 	}
 
-	public void RemoveEventListener(string type, Action<EVREBEXEvent> handler)
+	public void RemoveEventListener(string type, Action<MouseEvent2D> handler)
 	{
-		if (listeners != null) listeners.Remove(new KeyValuePair<string, Action<EVREBEXEvent>>(type, handler));
+		if (listeners != null) listeners.Remove(new KeyValuePair<string, Action<MouseEvent2D>>(type, handler));
 	}
 
 	public void Disable()
@@ -46,9 +46,9 @@ public class InteractiveElement2D : Element2D
 	internal void Dispatch(string type)
 	{
 		if (disabled || listeners == null) return;
-		EVREBEXEvent e = new EVREBEXEvent(type);
+		MouseEvent2D e = new MouseEvent2D(type);
 		e.value = this;
-		foreach (KeyValuePair<string, Action<EVREBEXEvent>> l in listeners.ToArray())
+		foreach (KeyValuePair<string, Action<MouseEvent2D>> l in listeners.ToArray())
 			if (l.Key == type) l.Value(e);
 	}
 }

@@ -107,7 +107,7 @@ public class TeamSelectorRing : MonoBehaviour {
 		mSide = side;
 	}
 
-	public void OnCheckPress (EVREBEXEvent e) {
+	public void OnCheckPress (MouseEvent2D e) {
 		InteractiveElement2D button = e.value as InteractiveElement2D;
 		if (button != null)
 		{
@@ -217,7 +217,7 @@ public class TeamSelectorRing : MonoBehaviour {
 		
 	}
 	
-	public void OnPress(EVREBEXEvent e) {
+	public void OnPress(MouseEvent2D e) {
 		if (selectRandomTeam != -1) {
 			selectRandomTeam = -1;	
 		}
@@ -232,7 +232,7 @@ public class TeamSelectorRing : MonoBehaviour {
 		}
 	}
 	
-	public void OnRelease(EVREBEXEvent e) {
+	public void OnRelease(MouseEvent2D e) {
 		Button2D butt = e.value as Button2D;
 		if (butt != null) {
 			if (butt.id == upButton.myButton.id) {

@@ -44,7 +44,7 @@ public class GameTypeSelection : MonoBehaviour {
 		state = GameTypeState.Normal;
 	}
 	
-	public void ComputerOnPress(EVREBEXEvent e) 
+	public void ComputerOnPress(MouseEvent2D e) 
 	{
 		if (state == GameTypeState.Normal) 
 		{
@@ -53,9 +53,9 @@ public class GameTypeSelection : MonoBehaviour {
 	}
 	
 	
-	public void OnRollOver(EVREBEXEvent e) {}	
+	public void OnRollOver(MouseEvent2D e) {}	
 	
-	public void OnRollOut(EVREBEXEvent e) {}
+	public void OnRollOut(MouseEvent2D e) {}
 	
 	private void UpdateSlideOn() {
 		state = GameTypeState.Normal;

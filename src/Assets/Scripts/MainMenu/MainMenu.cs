@@ -11,7 +11,7 @@ public class MainMenu : Screen2D {
 	}
 	
 	
-	public void OnPress(EVREBEXEvent e)
+	public void OnPress(MouseEvent2D e)
 	{
 		Debug.Log("Pressed");
 		manager.QueueScreen(1);

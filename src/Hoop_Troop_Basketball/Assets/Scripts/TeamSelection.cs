@@ -152,7 +152,7 @@ public class TeamSelection : MonoBehaviour {
 		tempV.y -= 500;
 		arenaSlider.Slam(tempV);
 		
-		OnHoverOffArena(new EQEQEvent("empty"));
+		OnHoverOffArena(new Event2D("empty"));
 		
 		
 		
@@ -208,7 +208,7 @@ public class TeamSelection : MonoBehaviour {
 	}
 	
 
-	public void OnSelectArena(EQEQEvent e) {
+	public void OnSelectArena(Event2D e) {
 		InteractiveElement2D i = e.value as InteractiveElement2D;
 		
 		if(i != null) {
@@ -248,11 +248,11 @@ public class TeamSelection : MonoBehaviour {
 		}
 	}
 	
-	public void OnHoverOffArena(EQEQEvent e) {
+	public void OnHoverOffArena(Event2D e) {
 	}
 	
 	// Option select
-	public void OnHoverOnArena(EQEQEvent e) {
+	public void OnHoverOnArena(Event2D e) {
 		InteractiveElement2D i = e.value as InteractiveElement2D;
 		
 		

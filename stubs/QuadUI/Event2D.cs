@@ -1,18 +1,18 @@
 // Stand-in for the Quad UI plug-in: the events its elements dispatch.
-public class EQEQEvent
+public class Event2D
 {
 	public string type;
 	public object value;
 
-	public EQEQEvent(string type)
+	public Event2D(string type)
 	{
 		this.type = type;
 	}
 }
 
-public class EVREBEXEvent : EQEQEvent
+public class MouseEvent2D : Event2D
 {
-	public EVREBEXEvent(string type) : base(type)
+	public MouseEvent2D(string type) : base(type)
 	{
 	}
 }
