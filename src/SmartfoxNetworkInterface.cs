@@ -397,8 +397,8 @@ public class SmartfoxNetworkInterface : NetworkInterface
         String msg = (string)evt.Params["message"];
         User sender = (User)evt.Params["sender"];
 
-        BaseASBMessage nexus = ASBMessageHandler.DeserializeObject(msg);
-        NetworkManager.RecieveMessage(nexus);
+        BaseASBMessage message = ASBMessageHandler.DeserializeObject(msg);
+        NetworkManager.RecieveMessage(message);
     } // OnPublicMessage
 
     private void OnExtensionResponse(BaseEvent evt)
