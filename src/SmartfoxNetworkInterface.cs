@@ -412,32 +412,32 @@ public class SmartfoxNetworkInterface : NetworkInterface
             if (extCmd == "rpc")
             {
                 HandleRPC(param);
-                midx = 5;
+                midx = (int)ASBMessageType.MT_RPC;
             }
             else if (extCmd == "score")
             {
                 HandleScoreUpdate(param);
-                midx = 3;
+                midx = (int)ASBMessageType.MT_ScoreUpdate;
             }
             else if (extCmd == "player")
             {
                 HandlePlayerUpdate(param);
-                midx = 4;
+                midx = (int)ASBMessageType.MT_PlayerUpdate;
             }
             else if (extCmd == "heartbeat")
             {
                 HandleHeartbeat(param);
-                midx = 7;
+                midx = (int)ASBMessageType.MT_HeartBeat;
             }
             else if (extCmd == "state")
             {
                 HandleCharacterStateMessage(param);
-                midx = 8;
+                midx = (int)ASBMessageType.MT_CharacterState;
             }
             else if (extCmd == "basketball")
             {
                 HandleBasketballMessage(param);
-                midx = 6;
+                midx = (int)ASBMessageType.MT_BallUpdate;
             }
 			messageCount[midx]++;
         }
