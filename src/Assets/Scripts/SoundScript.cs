@@ -55,7 +55,7 @@ public class SoundScript : MonoBehaviour
 					{
 						
 						// play seagull sounds
-						mOccasionalTimer = (float)MyRandom.Range(4f,15f);
+						mOccasionalTimer = MyRandom.Range(4f,15f);
 						
 						string seagull = "seagull" + MyRandom.Range(1,5);
 						
@@ -65,7 +65,7 @@ public class SoundScript : MonoBehaviour
 					if(Application.loadedLevelName == "rooftop")
 					{
 						// play city horn sounds
-						mOccasionalTimer = (float)MyRandom.Range(5f,15f);
+						mOccasionalTimer = MyRandom.Range(5f,15f);
 						
 						string cityhorn = "cityhorn" + MyRandom.Range(1,6);
 						
