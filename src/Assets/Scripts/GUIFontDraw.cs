@@ -57,9 +57,9 @@ public class GUIFontDraw: MonoBehaviour
 	public static int GetStringWidth(string text)
 	{
 		int width = 0;
-		foreach (char str in text)
+		foreach (char ch in text)
 		{
-			width += GetCharacterWidth(str);
+			width += GetCharacterWidth(ch);
 		}
 		return width;
 	}
