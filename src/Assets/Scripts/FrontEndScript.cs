@@ -122,8 +122,7 @@ public class FrontEndScript : MonoBehaviour
 	
 	private Rect ScaleRect2(Rect rect)
 	{
-		Rect result = rect;
-		return result;
+		return rect;
 	}
 	
 	
