@@ -766,7 +766,7 @@ public class TeamSelection : MonoBehaviour {
 			GUI.DrawTexture(ScaleRect(new Rect(412,668,200,32)),loadingbg);
 			float progress = Application.GetStreamProgressForLevel(arena)*100.0f;
 			
-			int pWidth = (int)(2);
+			int pWidth = 2;
 			
 			Color oldColor = GUI.color;
 			GUI.color = new Color(1.0f,1.0f,1.0f,0.5f);
