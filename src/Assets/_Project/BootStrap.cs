@@ -102,8 +102,7 @@ public class BootStrap : MonoBehaviour
         {
             if (gBootStrap == null)
             {
-				var gameObject = NetworkManager.Manager.gameObject;
-				gBootStrap = gameObject.AddComponent("BootStrap") as BootStrap;
+				gBootStrap = NetworkManager.Manager.gameObject.AddComponent("BootStrap") as BootStrap;
 	            gBootStrap.attributeCallback(localPlayerDefaultData);
                 gBootStrap.playerInfo[0].id = 0;
                 gBootStrap.playerInfo[1].id = 1;
@@ -509,7 +508,7 @@ public class BootStrap : MonoBehaviour
         }
         else
         {
-            return "Unrecognized team.".ToString();
+            return "Unrecognized team.";
         }        
     }
     
