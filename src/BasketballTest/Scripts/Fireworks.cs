@@ -30,8 +30,8 @@ public class Fireworks : MonoBehaviour
 
     IEnumerator DoFirework(Vector3 pos)
     {
-        Transform fireworkPrefab = Instantiate(firework, pos, Quaternion.identity) as Transform;
+        Transform fireworkInstance = Instantiate(firework, pos, Quaternion.identity) as Transform;
         yield return true;
-        fireworkPrefab.name = "DoFirework";
+        fireworkInstance.name = "DoFirework";
     }
 }
