@@ -481,7 +481,7 @@ public class SmartfoxNetworkInterface : NetworkInterface
 	{
         SFSObject param = new SFSObject();
 
-        param.PutInt("RPCType", ((int)(rpc.mRPCType)));
+        param.PutInt("RPCType", rpc.mRPCType);
         param.PutByte("charVal", ((byte)(rpc.charVal)));
         param.PutInt("intVal", rpc.intVal);
         param.PutFloat("floatVal", rpc.floatVal);
