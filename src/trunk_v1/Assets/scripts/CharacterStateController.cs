@@ -428,7 +428,7 @@ public class CharacterStateController : MonoBehaviour {
 	private void SetupEvents() {
 		mEventScript = m_myCharacterObject.AddComponent( "CharacterEventScript" ) as CharacterEventScript;
 		
-		CharacterController c = GetComponentInChildren<CharacterController>() as CharacterController;
+		CharacterController c = GetComponentInChildren<CharacterController>();
 		c.detectCollisions 	= false;
 		
 		// Dribble events
@@ -791,7 +791,7 @@ public class CharacterStateController : MonoBehaviour {
 		ball.transform.parent = joint;
 		ball.transform.localPosition = new Vector3( 0.0f, 0.0f, 0.0f );
 		
-		Rigidbody rigidBody = ball.GetComponentInChildren<Rigidbody>() as Rigidbody;
+		Rigidbody rigidBody = ball.GetComponentInChildren<Rigidbody>();
 		rigidBody.isKinematic 		= true;
 		rigidBody.detectCollisions 	= false;
 		
@@ -812,7 +812,7 @@ public class CharacterStateController : MonoBehaviour {
 		
 		ball.transform.parent = null;
 		
-		Rigidbody rigidBody = ball.GetComponentInChildren<Rigidbody>() as Rigidbody;
+		Rigidbody rigidBody = ball.GetComponentInChildren<Rigidbody>();
 		rigidBody.isKinematic = false;
 	    rigidBody.detectCollisions = true;
 	}
@@ -1324,7 +1324,7 @@ public class CharacterStateController : MonoBehaviour {
 	}
 	
 	private bool Update_Move() {
-		CharacterController controller = GetComponentInChildren<CharacterController>() as CharacterController;
+		CharacterController controller = GetComponentInChildren<CharacterController>();
 		
 		Vector3 vel 		= m_velocity;
 		float magnitude 	= Mathf.Clamp( vel.magnitude, -1, 1 );
@@ -1584,7 +1584,7 @@ public class CharacterStateController : MonoBehaviour {
 							RequestAttachBall();
 						}
 						else {
-							if( MyRandom.Range( 0.0f, 1.0f ) < (float)(mSkills[ 1 ]-1.0f)/9.0f*(kMaxChanceToStealFromAir - kMinChanceToStealFromAir) + kMinChanceToStealFromAir) {
+							if( MyRandom.Range( 0.0f, 1.0f ) < (mSkills[ 1 ]-1.0f)/9.0f*(kMaxChanceToStealFromAir - kMinChanceToStealFromAir) + kMinChanceToStealFromAir) {
 								if( m_currentState != CharacterState.DF_Rebound ) {
 									ChangeStateIgnoreSameState( CharacterState.DF_Steal );
 								}
@@ -2644,7 +2644,7 @@ public class CharacterStateController : MonoBehaviour {
 		}
 		
 		AnimationState state = GetCurrentAState();
-		if( (TrackedReference)state == null ) {
+		if( state == null ) {
 			Debug.Log( "CurrentAnimState = null" );
 			return;
 		}
@@ -3118,7 +3118,7 @@ public class CharacterStateController : MonoBehaviour {
 				
 				if( Vector3.Distance( nuckleTransform.position, basketball.transform.position ) < (m_stealHandDistance + remove ) ) {
 					if( basketball.transform.parent == null ) {
-						if( MyRandom.Range( 0.0f, 1.0f ) < (float)(mSkills[ 1 ]-1.0f)/9.0f * ( kMaxChanceToSteal - kMinChanceToSteal ) + kMinChanceToSteal ) {
+						if( MyRandom.Range( 0.0f, 1.0f ) < (mSkills[ 1 ]-1.0f)/9.0f * ( kMaxChanceToSteal - kMinChanceToSteal ) + kMinChanceToSteal ) {
 							// Alert the gametime scorekeep that there was a steal
 							BasketballScript basketBallScript = basketball.GetComponent<BasketballScript>();
 							if( basketBallScript.IsOnPath() ) {
@@ -3135,7 +3135,7 @@ public class CharacterStateController : MonoBehaviour {
 					else {
 						GameObject p = TeamManager.GetTeamManager().GetBallCarrier(); 
 						CharacterStateController pp = p.GetComponentInChildren<CharacterStateController>();
-						float skillPercent = (float)(mSkills[ 1 ]-1.0f - (pp.mSkills[ 1 ]-1.0f))/9.0f * 0.5f + 0.5f;
+						float skillPercent = (mSkills[ 1 ]-1.0f - (pp.mSkills[ 1 ]-1.0f))/9.0f * 0.5f + 0.5f;
 						
 						if( MyRandom.Range( 0.0f, 1.0f ) < skillPercent * (kMaxChanceToSteal - kMinChanceToSteal) + kMinChanceToSteal ) {
 							ChangeStateIgnoreSameState( CharacterState.DF_Catch );
