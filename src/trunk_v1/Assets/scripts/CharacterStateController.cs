@@ -2612,13 +2612,13 @@ public class CharacterStateController : MonoBehaviour {
 		}
 		
 		float maximumHeight = 1.1f;
-		float releaseBallTime = 0.33333334f;		// about 20 frames
-		float jumpAscentTime = 0.26666668f;
-		float jumpPeakTime = 0.8333333f;
+		float releaseBallTime = 20.0f/60.0f;		// about 20 frames
+		float jumpAscentTime = 8.0f/30.0f;
+		float jumpPeakTime = 25.0f/30.0f;
 		
 		switch( mShootAnim ) {
 			case ShootAnim.SA_Jumpshot:
-				maximumHeight = 0.8666667f;
+				maximumHeight = 26.0f/30.0f;
 				releaseBallTime = 0.3f;
 				jumpAscentTime = 0.2f;
 				jumpPeakTime = 0.8f;
@@ -2627,17 +2627,17 @@ public class CharacterStateController : MonoBehaviour {
 				maximumHeight = 1.0f;
 				releaseBallTime = 0.7f;
 				jumpAscentTime = 17.0f/30.0f;
-				jumpPeakTime = 0.96666664f;
+				jumpPeakTime = 29.0f/30.0f;
 				break;
 			case ShootAnim.SA_Fadeaway:
-				maximumHeight = 0.76666665f;
-				releaseBallTime = 0.16666667f;
-				jumpAscentTime = 0.13333334f;
+				maximumHeight = 23.0f/30.0f;
+				releaseBallTime = 5.0f/30.0f;
+				jumpAscentTime = 4.0f/30.0f;
 				jumpPeakTime = 0.7f;
 				break;
 			case ShootAnim.SA_Skyhook:
-				maximumHeight = 0.76666665f;
-				releaseBallTime = 0.16666667f;
+				maximumHeight = 23.0f/30.0f;
+				releaseBallTime = 5.0f/30.0f;
 				jumpAscentTime = 0.1f;
 				jumpPeakTime = 0.7f;
 				break;
