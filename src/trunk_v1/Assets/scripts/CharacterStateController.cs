@@ -2611,32 +2611,32 @@ public class CharacterStateController : MonoBehaviour {
 			}
 		}
 		
-		float maximumHeight = 1.1f;
+		float animationEnd = 1.1f;
 		float releaseBallTime = 20.0f/60.0f;		// about 20 frames
 		float jumpAscentTime = 8.0f/30.0f;
 		float jumpPeakTime = 25.0f/30.0f;
 		
 		switch( mShootAnim ) {
 			case ShootAnim.SA_Jumpshot:
-				maximumHeight = 26.0f/30.0f;
+				animationEnd = 26.0f/30.0f;
 				releaseBallTime = 0.3f;
 				jumpAscentTime = 0.2f;
 				jumpPeakTime = 0.8f;
 				break;
 			case ShootAnim.SA_ShotTurn:
-				maximumHeight = 1.0f;
+				animationEnd = 1.0f;
 				releaseBallTime = 0.7f;
 				jumpAscentTime = 17.0f/30.0f;
 				jumpPeakTime = 29.0f/30.0f;
 				break;
 			case ShootAnim.SA_Fadeaway:
-				maximumHeight = 23.0f/30.0f;
+				animationEnd = 23.0f/30.0f;
 				releaseBallTime = 5.0f/30.0f;
 				jumpAscentTime = 4.0f/30.0f;
 				jumpPeakTime = 0.7f;
 				break;
 			case ShootAnim.SA_Skyhook:
-				maximumHeight = 23.0f/30.0f;
+				animationEnd = 23.0f/30.0f;
 				releaseBallTime = 5.0f/30.0f;
 				jumpAscentTime = 0.1f;
 				jumpPeakTime = 0.7f;
@@ -2650,7 +2650,7 @@ public class CharacterStateController : MonoBehaviour {
 		}
 		
 		// Check to see if this state is done and return the state is done
-		if( m_myCharacterObject.animation.IsPlaying( state.name ) == false || state.time >= maximumHeight ) {
+		if( m_myCharacterObject.animation.IsPlaying( state.name ) == false || state.time >= animationEnd ) {
 			ChangeStateIgnoreSameState( CharacterState.OF_Idle );
 			Vector3 pos = transform.position;
 			pos.y = 0;
