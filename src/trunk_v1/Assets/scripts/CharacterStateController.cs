@@ -2505,7 +2505,7 @@ public class CharacterStateController : MonoBehaviour {
 			float flashcycle = mAlleyOopFlashDuration + animDelay;
 			float alleyOopFlashTime = Time.time - mAlleyOopFlashTimer;
 			
-			CharacterStateController wyte = TeamManager.GetTeamManager().GetTeammate( this.gameObject ).GetComponent<CharacterStateController>();
+			CharacterStateController teammate = TeamManager.GetTeamManager().GetTeammate( this.gameObject ).GetComponent<CharacterStateController>();
 			
 			int go = (int)( alleyOopFlashTime / flashcycle );
 			alleyOopFlashTime = alleyOopFlashTime - ( go * flashcycle );
