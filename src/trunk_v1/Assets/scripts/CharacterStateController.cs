@@ -1441,14 +1441,14 @@ public class CharacterStateController : MonoBehaviour {
 	}
 	
 	public float IsCovered() {                          // Defensive multiplier
-		CharacterStateController teammate1 = TeamManager.GetTeamManager().GetOpponent1( this.gameObject ).GetComponent<CharacterStateController>();
-		CharacterStateController teammate2 = TeamManager.GetTeamManager().GetOpponent2( this.gameObject ).GetComponent<CharacterStateController>();
+		CharacterStateController defense1 = TeamManager.GetTeamManager().GetOpponent1( this.gameObject ).GetComponent<CharacterStateController>();
+		CharacterStateController defense2 = TeamManager.GetTeamManager().GetOpponent2( this.gameObject ).GetComponent<CharacterStateController>();
 		
 		Vector3 dirToHoop = GoalPos - transform.position;
 		dirToHoop.y = 0;
 		
-		Vector3 toBlocker1 = teammate1.transform.position - transform.position;
-		Vector3 toBlocker2 = teammate2.transform.position - transform.position;
+		Vector3 toBlocker1 = defense1.transform.position - transform.position;
+		Vector3 toBlocker2 = defense2.transform.position - transform.position;
 		
 		 
 		float distScale1 = 1.0f - (Mathf.Clamp( toBlocker1.magnitude, kBlockingMeRangeMin, kBlockingMeRangeMax ) - kBlockingMeRangeMin) / ( kBlockingMeRangeMax-kBlockingMeRangeMin );
@@ -1457,7 +1457,7 @@ public class CharacterStateController : MonoBehaviour {
 		float multilier1 = 1.0f;
 		if( Vector3.Dot( toBlocker1, dirToHoop ) > 0 ) {
 			float dir = Vector3.Dot( toBlocker1.normalized, dirToHoop.normalized );
-			if( teammate1.IsBlocking() ) {
+			if( defense1.IsBlocking() ) {
 				multilier1 = Mathf.Lerp( 1.0f, kBlockingMeMultiplierBlock, dir * dir * distScale1 );
 			}
 			else {
@@ -1468,7 +1468,7 @@ public class CharacterStateController : MonoBehaviour {
 		float multilier2 = 1.0f;
 		if( Vector3.Dot( toBlocker2, dirToHoop ) > 0 ) {
 			float dir = Vector3.Dot( toBlocker2.normalized, dirToHoop.normalized );
-			if( teammate2.IsBlocking() ) {
+			if( defense2.IsBlocking() ) {
 				multilier2 = Mathf.Lerp( 1.0f, kBlockingMeMultiplierBlock,  dir * dir * distScale2 );
 			}
 			else {
@@ -1480,21 +1480,21 @@ public class CharacterStateController : MonoBehaviour {
 	}
 	
 	private float IsDunkCovered() {                          // Defensive multiplier
-		CharacterStateController teammate1 = TeamManager.GetTeamManager().GetOpponent1( this.gameObject ).GetComponent<CharacterStateController>();
-		CharacterStateController teammate2 = TeamManager.GetTeamManager().GetOpponent2( this.gameObject ).GetComponent<CharacterStateController>();
+		CharacterStateController defense1 = TeamManager.GetTeamManager().GetOpponent1( this.gameObject ).GetComponent<CharacterStateController>();
+		CharacterStateController defense2 = TeamManager.GetTeamManager().GetOpponent2( this.gameObject ).GetComponent<CharacterStateController>();
 		
 		Vector3 dirToHoop = GoalPos - transform.position;
 		dirToHoop.y = 0;
 		
-		Vector3 toBlocker1 = teammate1.transform.position - transform.position;
-		Vector3 toBlocker2 = teammate2.transform.position - transform.position;
+		Vector3 toBlocker1 = defense1.transform.position - transform.position;
+		Vector3 toBlocker2 = defense2.transform.position - transform.position;
 		
 		float distScale1 = 1.0f - (Mathf.Clamp( toBlocker1.magnitude, kBlockingMeRangeMin, kBlockingMeRangeMax ) - kBlockingMeRangeMin) / ( kBlockingMeRangeMax-kBlockingMeRangeMin );
 		float distScale2 = 1.0f - (Mathf.Clamp( toBlocker2.magnitude, kBlockingMeRangeMin, kBlockingMeRangeMax ) - kBlockingMeRangeMin) / ( kBlockingMeRangeMax-kBlockingMeRangeMin );
 		
 		float multilier1 = 1.0f;
 		if( Vector3.Dot( toBlocker1, dirToHoop ) > -0.5 ) {
-			if( teammate1.IsBlocking() ) {
+			if( defense1.IsBlocking() ) {
 				multilier1 = Mathf.Lerp( 1.0f, kBlockingMeMultiplierBlock, distScale1 );
 			}
 			else {
@@ -1504,7 +1504,7 @@ public class CharacterStateController : MonoBehaviour {
 		
 		float multilier2 = 1.0f;
 		if( Vector3.Dot( toBlocker2, dirToHoop ) > -0.5 ) {
-			if( teammate2.IsBlocking() ) {
+			if( defense2.IsBlocking() ) {
 				multilier2 = Mathf.Lerp( 1.0f, kBlockingMeMultiplierBlock,  distScale2 );
 			}
 			else {
