@@ -274,21 +274,21 @@ public class CharacterStateController : MonoBehaviour {
 		int sScale 	= 5;		
 		
 		mSkills = new int[ 5 ];
-		mSkills[ 1 ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_BallHandling;
-		mSkills[ 4 ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_Dunking;
-		mSkills[ 2 ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_Shooting;
-		mSkills[ 0 ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_Speed;
-		mSkills[ 3 ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_Ups;		
+		mSkills[ (int)SkillTypes.BallHandling ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_BallHandling;
+		mSkills[ (int)SkillTypes.Dunking ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_Dunking;
+		mSkills[ (int)SkillTypes.Shooting ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_Shooting;
+		mSkills[ (int)SkillTypes.Speed ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_Speed;
+		mSkills[ (int)SkillTypes.Ups ] = 	BootStrap.TheBootstrap.GetPlayer( controlID ).skill_Ups;		
 		
-		mSkills[ 1 ] = Mathf.Clamp( mSkills[ 1 ], 1, 10 );
-		mSkills[ 4 ] = Mathf.Clamp( mSkills[ 4 ], 1, 10 );
-		mSkills[ 2 ] = Mathf.Clamp( mSkills[ 2 ], 1, 10 );
-		mSkills[ 0 ] = Mathf.Clamp( mSkills[ 0 ], 1, 10 );
-		mSkills[ 3 ] = Mathf.Clamp( mSkills[ 3 ], 1, 10 );
+		mSkills[ (int)SkillTypes.BallHandling ] = Mathf.Clamp( mSkills[ (int)SkillTypes.BallHandling ], 1, 10 );
+		mSkills[ (int)SkillTypes.Dunking ] = Mathf.Clamp( mSkills[ (int)SkillTypes.Dunking ], 1, 10 );
+		mSkills[ (int)SkillTypes.Shooting ] = Mathf.Clamp( mSkills[ (int)SkillTypes.Shooting ], 1, 10 );
+		mSkills[ (int)SkillTypes.Speed ] = Mathf.Clamp( mSkills[ (int)SkillTypes.Speed ], 1, 10 );
+		mSkills[ (int)SkillTypes.Ups ] = Mathf.Clamp( mSkills[ (int)SkillTypes.Ups ], 1, 10 );
 		
-		m_runSpeed = Mathf.Lerp( kMinRunSpeed, kMaxRunSpeed, (mSkills[ 0 ]-1)/9.0f );
+		m_runSpeed = Mathf.Lerp( kMinRunSpeed, kMaxRunSpeed, (mSkills[ (int)SkillTypes.Speed ]-1)/9.0f );
 	
-		mMyMaxJumpHeight = kMinJumpHeight + (kMaxJumpHeight - kMinJumpHeight) * (mSkills[ 3 ]-1)/9.0f;
+		mMyMaxJumpHeight = kMinJumpHeight + (kMaxJumpHeight - kMinJumpHeight) * (mSkills[ (int)SkillTypes.Ups ]-1)/9.0f;
 		mMyMaxJumpTime = 2.0f * Mathf.Sqrt(2.0f * mMyMaxJumpHeight / kJumpGravity );
 		
 		m_currentState = CharacterState.DF_Idle;
@@ -310,16 +310,16 @@ public class CharacterStateController : MonoBehaviour {
 		if( totalSkill >= 40 ) {
 			m_myPositionType = 5;
 		}
-		else if( mSkills[ 3 ] >= bhScale && mSkills[ 0 ] < sScale ) {
+		else if( mSkills[ (int)SkillTypes.Ups ] >= bhScale && mSkills[ (int)SkillTypes.Speed ] < sScale ) {
 			m_myPositionType = 2;
 		}
-		else if( mSkills[ 0 ] >= bhScale && mSkills[ 2 ] < sScale ) {
+		else if( mSkills[ (int)SkillTypes.Speed ] >= bhScale && mSkills[ (int)SkillTypes.Shooting ] < sScale ) {
 			m_myPositionType = 3;
 		}
-		else if( mSkills[ 2 ] >= bhScale ) {
+		else if( mSkills[ (int)SkillTypes.Shooting ] >= bhScale ) {
 			m_myPositionType = 4;
 		}
-		else if( mSkills[ 1 ] >= bhScale ) {
+		else if( mSkills[ (int)SkillTypes.BallHandling ] >= bhScale ) {
 			m_myPositionType = 0;
 		}
 		else {
@@ -348,11 +348,11 @@ public class CharacterStateController : MonoBehaviour {
 		if( FrontEndScript.TheFrontEnd != null ) {
 			if( (gameObject.name == "character1_1" || gameObject.name=="character1_2" ) ) {
 				NBAStats stat = NBAStatList.TeamStats( FrontEndScript.TheFrontEnd.homeTeam );
-				mSkills[ 1 ] = stat.BallHandling;
-				mSkills[ 4 ] = stat.Dunking;
-				mSkills[ 2 ] = stat.Shooting;
-				mSkills[ 0 ] = stat.Speed;
-				mSkills[ 3 ] = stat.Ups;
+				mSkills[ (int)SkillTypes.BallHandling ] = stat.BallHandling;
+				mSkills[ (int)SkillTypes.Dunking ] = stat.Dunking;
+				mSkills[ (int)SkillTypes.Shooting ] = stat.Shooting;
+				mSkills[ (int)SkillTypes.Speed ] = stat.Speed;
+				mSkills[ (int)SkillTypes.Ups ] = stat.Ups;
 				
 				string s = string.Empty;
 				foreach( int ss in mSkills ) {
@@ -361,11 +361,11 @@ public class CharacterStateController : MonoBehaviour {
 			}
 			if( (gameObject.name == "character2_1" || gameObject.name=="character2_2" ) ) {
 				NBAStats stat = NBAStatList.TeamStats( FrontEndScript.TheFrontEnd.visitorTeam );
-				mSkills[ 1 ] = stat.BallHandling;
-				mSkills[ 4 ] = stat.Dunking;
-				mSkills[ 2 ] = stat.Shooting;
-				mSkills[ 0 ] = stat.Speed;
-				mSkills[ 3 ] = stat.Ups;
+				mSkills[ (int)SkillTypes.BallHandling ] = stat.BallHandling;
+				mSkills[ (int)SkillTypes.Dunking ] = stat.Dunking;
+				mSkills[ (int)SkillTypes.Shooting ] = stat.Shooting;
+				mSkills[ (int)SkillTypes.Speed ] = stat.Speed;
+				mSkills[ (int)SkillTypes.Ups ] = stat.Ups;
 				string s = string.Empty;
 				foreach( int ss in mSkills ) {
 					s+= " " + ss;
@@ -926,7 +926,7 @@ public class CharacterStateController : MonoBehaviour {
 				preparedStateMessage.potentialScore = 2;
 				
 				if( newState == CharacterState.BC_Dunk ) {
-					preparedStateMessage.m_skillBonus 		= 2.0f * 7.0f * (float)(mSkills[ 4 ]-1) / 9.0f;
+					preparedStateMessage.m_skillBonus 		= 2.0f * 7.0f * (float)(mSkills[ (int)SkillTypes.Dunking ]-1) / 9.0f;
 					preparedStateMessage.m_dunkProbability	= 85 + preparedStateMessage.m_skillBonus;
 					preparedStateMessage.m_makeDunk			= MyRandom.Range( 0.0f, 100.0f ) < preparedStateMessage.m_dunkProbability;
 				}
@@ -1025,7 +1025,7 @@ public class CharacterStateController : MonoBehaviour {
 				preparedStateMessage.m_fadeOver 	= fastFadeOver;
 				break;
 			case CharacterState.DF_Block:
-				if( MyRandom.Range( 0.0f, 1.0f ) < (float)(mSkills[ 3 ]-1)/9.0f ) {
+				if( MyRandom.Range( 0.0f, 1.0f ) < (float)(mSkills[ (int)SkillTypes.Ups ]-1)/9.0f ) {
 					
 				 	preparedStateMessage.m_animation 	= "blockswipe";
 				}
@@ -1420,7 +1420,7 @@ public class CharacterStateController : MonoBehaviour {
 	}
 	
 	public bool IsInDunkRange() {
-		float d = Mathf.Lerp( kMinDunkRange, kMaxDunkRange, (mSkills[ 3 ]-1)/9.0f );
+		float d = Mathf.Lerp( kMinDunkRange, kMaxDunkRange, (mSkills[ (int)SkillTypes.Ups ]-1)/9.0f );
 		
 		Vector3 myPos = transform.position;
 		Vector3 goalPos = GoalPos;
@@ -1584,7 +1584,7 @@ public class CharacterStateController : MonoBehaviour {
 							RequestAttachBall();
 						}
 						else {
-							if( MyRandom.Range( 0.0f, 1.0f ) < (mSkills[ 1 ]-1.0f)/9.0f*(kMaxChanceToStealFromAir - kMinChanceToStealFromAir) + kMinChanceToStealFromAir) {
+							if( MyRandom.Range( 0.0f, 1.0f ) < (mSkills[ (int)SkillTypes.BallHandling ]-1.0f)/9.0f*(kMaxChanceToStealFromAir - kMinChanceToStealFromAir) + kMinChanceToStealFromAir) {
 								if( m_currentState != CharacterState.DF_Rebound ) {
 									ChangeStateIgnoreSameState( CharacterState.DF_Steal );
 								}
@@ -1648,8 +1648,8 @@ public class CharacterStateController : MonoBehaviour {
 				successful = true;
 			}
 			else {
-				int oppSpeed = TeamManager.GetTeamManager().GetBallCarrier().GetComponent<CharacterStateController>().mSkills[1];
-				int speedDif = mSkills[ 1 ]-1 - (oppSpeed-1);
+				int oppSpeed = TeamManager.GetTeamManager().GetBallCarrier().GetComponent<CharacterStateController>().mSkills[(int)SkillTypes.BallHandling];
+				int speedDif = mSkills[ (int)SkillTypes.BallHandling ]-1 - (oppSpeed-1);
 				float difScale = (float)(speedDif) / 9.0f * 0.5f + 0.5f;
 				
 				if( MyRandom.Range( 0.0f, 1.0f ) < difScale ) {
@@ -1805,11 +1805,11 @@ public class CharacterStateController : MonoBehaviour {
 			float kMinRange 	= 3.0f;		// This will be a lerped value based on Shooting Skill
 			float kMaxRange 	= 7.0f;		// This will be a lerped value based on Shooting Skill
 		
-			float minRange = Mathf.Lerp( kMinRange, kMaxRange, (float)(mSkills[ 2 ]-1)/9.0f );
+			float minRange = Mathf.Lerp( kMinRange, kMaxRange, (float)(mSkills[ (int)SkillTypes.Shooting ]-1)/9.0f );
 			
 			float kMaxDistToHoop = 16.0f;
 			float scaleFactor = Mathf.Max( distToHoop - minRange, 0.0f )/(kMaxDistToHoop - minRange);
-			float chanceToMake = Mathf.Lerp( kShotProbability[ mSkills[ 2 ]-1 ], 0.0f,  scaleFactor );
+			float chanceToMake = Mathf.Lerp( kShotProbability[ mSkills[ (int)SkillTypes.Shooting ]-1 ], 0.0f,  scaleFactor );
 			
 			float cover = IsCovered();
 			float height = ( 0.1f * transform.position.y / 2.5f );
@@ -1858,11 +1858,11 @@ public class CharacterStateController : MonoBehaviour {
 			float kMinRange 	= 3.0f;		// This will be a lerped value based on Shooting Skill
 			float kMaxRange 	= 7.0f;		// This will be a lerped value based on Shooting Skill
 		
-			float minRange = Mathf.Lerp( kMinRange, kMaxRange, (float)(mSkills[ 2 ]-1)/9.0f );
+			float minRange = Mathf.Lerp( kMinRange, kMaxRange, (float)(mSkills[ (int)SkillTypes.Shooting ]-1)/9.0f );
 			
 			float kMaxDistToHoop = 16.0f;
 			float scaleFactor = Mathf.Max( distToHoop - minRange, 0.0f )/(kMaxDistToHoop - minRange);
-			float chanceToMake = Mathf.Lerp( kShotProbability[ mSkills[ 2 ]-1 ], 0.0f,  scaleFactor );
+			float chanceToMake = Mathf.Lerp( kShotProbability[ mSkills[ (int)SkillTypes.Shooting ]-1 ], 0.0f,  scaleFactor );
 
 			float cover = IsCovered();
 			float height = ( 0.1f * transform.position.y / 2.5f );
@@ -2160,53 +2160,53 @@ public class CharacterStateController : MonoBehaviour {
 			if( IsFacing( GoalPos ) ) {
 				
 				float dunkCovered = IsDunkCovered();
-				float modifier = Mathf.Lerp( 0.5f, 1.0f, 1.0f-(mSkills[ 4 ]-1)/9.0f );
+				float modifier = Mathf.Lerp( 0.5f, 1.0f, 1.0f-(mSkills[ (int)SkillTypes.Dunking ]-1)/9.0f );
 
 				if( IsInDunkRange() ) {
 					List<DunkAnim> listOfDunks = new List<DunkAnim>();
 					
 					listOfDunks.Add( DunkAnim.DA_Layup1 );
 					
-					if( mSkills[ 4 ] >= 2 ) {
+					if( mSkills[ (int)SkillTypes.Dunking ] >= 2 ) {
 						listOfDunks.Add( DunkAnim.DA_Layup2 );
 					}
-					if( mSkills[ 4 ] >= 3 ) {
+					if( mSkills[ (int)SkillTypes.Dunking ] >= 3 ) {
 						listOfDunks.Add( DunkAnim.DA_EasyDunk );
 						listOfDunks.Add( DunkAnim.DA_EasyDunk );
 					}
-					if( mSkills[ 4 ] >= 4 ) {
+					if( mSkills[ (int)SkillTypes.Dunking ] >= 4 ) {
 						listOfDunks.Add( DunkAnim.DA_2Handed );
 						listOfDunks.Add( DunkAnim.DA_2Handed );
 					}
-					if( mSkills[ 4 ] >= 4 ) {
+					if( mSkills[ (int)SkillTypes.Dunking ] >= 4 ) {
 						listOfDunks.Add( DunkAnim.DA_Windmill );
 						listOfDunks.Add( DunkAnim.DA_Windmill );
 						listOfDunks.Add( DunkAnim.DA_Windmill );
 					}
-					if( mSkills[ 4 ] >= 5 ) {
+					if( mSkills[ (int)SkillTypes.Dunking ] >= 5 ) {
 						listOfDunks.Add( DunkAnim.DA_BehindBack );
 						listOfDunks.Add( DunkAnim.DA_BehindBack );
 						listOfDunks.Add( DunkAnim.DA_BehindBack );
 					}	
-					if( mSkills[ 4 ] >= 7 ) {
+					if( mSkills[ (int)SkillTypes.Dunking ] >= 7 ) {
 						listOfDunks.Add( DunkAnim.DA_OverTheBack );			
 						listOfDunks.Add( DunkAnim.DA_OverTheBack );			
 						listOfDunks.Add( DunkAnim.DA_OverTheBack );			
 					}
-					if( mSkills[ 4 ] >= 7 ) {
+					if( mSkills[ (int)SkillTypes.Dunking ] >= 7 ) {
 						listOfDunks.Add( DunkAnim.DA_ThruLegs );			
 						listOfDunks.Add( DunkAnim.DA_ThruLegs );			
 						listOfDunks.Add( DunkAnim.DA_ThruLegs );			
 						listOfDunks.Add( DunkAnim.DA_ThruLegs );			
 					}
-					if( mSkills[ 4 ] >= 7 ) {
+					if( mSkills[ (int)SkillTypes.Dunking ] >= 7 ) {
 						listOfDunks.Add( DunkAnim.DA_UnderBasket );			
 						listOfDunks.Add( DunkAnim.DA_UnderBasket );			
 						listOfDunks.Add( DunkAnim.DA_UnderBasket );			
 						listOfDunks.Add( DunkAnim.DA_UnderBasket );			
 						listOfDunks.Add( DunkAnim.DA_UnderBasket );			
 					}
-					if( mSkills[ 4 ] >= 7 ) {
+					if( mSkills[ (int)SkillTypes.Dunking ] >= 7 ) {
 						listOfDunks.Add( DunkAnim.DA_360 );		
 						listOfDunks.Add( DunkAnim.DA_360 );		
 						listOfDunks.Add( DunkAnim.DA_360 );		
@@ -2748,7 +2748,7 @@ public class CharacterStateController : MonoBehaviour {
 			float testDist1 = Vector3.Distance( defense1.transform.position, transform.position );
 			if( testDist1 < kSpinEffectiveDist ) {
 				if( defense1.transform.position.y <= 0.1 ) {					// Do not waste time if the guy is jumping
-					int hs = mSkills[ 1 ] - defense1.mSkills[ 1 ];
+					int hs = mSkills[ (int)SkillTypes.BallHandling ] - defense1.mSkills[ (int)SkillTypes.BallHandling ];
 					
 					float Hpercent = ( hs + 9 ) / 18.0f;
 					if( MyRandom.Range( 0.0f, 1.0f ) < Hpercent ) {
@@ -2768,7 +2768,7 @@ public class CharacterStateController : MonoBehaviour {
 			if( testDist2 < kSpinEffectiveDist ) {
 				if( defense2.transform.position.y <= 0.1 ) {					// Do not waste time if the guy is jumping
 				
-					int hs = mSkills[ 1 ] - defense2.mSkills[ 1 ];
+					int hs = mSkills[ (int)SkillTypes.BallHandling ] - defense2.mSkills[ (int)SkillTypes.BallHandling ];
 				
 					float Hpercent = ( hs + 9 ) / 18.0f;
 					if( MyRandom.Range( 0.0f, 1.0f ) < Hpercent ) {
@@ -3118,7 +3118,7 @@ public class CharacterStateController : MonoBehaviour {
 				
 				if( Vector3.Distance( nuckleTransform.position, basketball.transform.position ) < (m_stealHandDistance + remove ) ) {
 					if( basketball.transform.parent == null ) {
-						if( MyRandom.Range( 0.0f, 1.0f ) < (mSkills[ 1 ]-1.0f)/9.0f * ( kMaxChanceToSteal - kMinChanceToSteal ) + kMinChanceToSteal ) {
+						if( MyRandom.Range( 0.0f, 1.0f ) < (mSkills[ (int)SkillTypes.BallHandling ]-1.0f)/9.0f * ( kMaxChanceToSteal - kMinChanceToSteal ) + kMinChanceToSteal ) {
 							// Alert the gametime scorekeep that there was a steal
 							BasketballScript basketBallScript = basketball.GetComponent<BasketballScript>();
 							if( basketBallScript.IsOnPath() ) {
@@ -3135,7 +3135,7 @@ public class CharacterStateController : MonoBehaviour {
 					else {
 						GameObject p = TeamManager.GetTeamManager().GetBallCarrier(); 
 						CharacterStateController pp = p.GetComponentInChildren<CharacterStateController>();
-						float skillPercent = (mSkills[ 1 ]-1.0f - (pp.mSkills[ 1 ]-1.0f))/9.0f * 0.5f + 0.5f;
+						float skillPercent = (mSkills[ (int)SkillTypes.BallHandling ]-1.0f - (pp.mSkills[ (int)SkillTypes.BallHandling ]-1.0f))/9.0f * 0.5f + 0.5f;
 						
 						if( MyRandom.Range( 0.0f, 1.0f ) < skillPercent * (kMaxChanceToSteal - kMinChanceToSteal) + kMinChanceToSteal ) {
 							ChangeStateIgnoreSameState( CharacterState.DF_Catch );
