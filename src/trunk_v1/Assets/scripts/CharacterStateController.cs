@@ -308,22 +308,22 @@ public class CharacterStateController : MonoBehaviour {
 			totalSkill += s;
 		}
 		if( totalSkill >= 40 ) {
-			m_myPositionType = 5;
+			m_myPositionType = (int)PositionType.SuperStar;
 		}
 		else if( mSkills[ (int)SkillTypes.Ups ] >= bhScale && mSkills[ (int)SkillTypes.Speed ] < sScale ) {
-			m_myPositionType = 2;
+			m_myPositionType = (int)PositionType.Center;
 		}
 		else if( mSkills[ (int)SkillTypes.Speed ] >= bhScale && mSkills[ (int)SkillTypes.Shooting ] < sScale ) {
-			m_myPositionType = 3;
+			m_myPositionType = (int)PositionType.Slasher;
 		}
 		else if( mSkills[ (int)SkillTypes.Shooting ] >= bhScale ) {
-			m_myPositionType = 4;
+			m_myPositionType = (int)PositionType.Shooter;
 		}
 		else if( mSkills[ (int)SkillTypes.BallHandling ] >= bhScale ) {
-			m_myPositionType = 0;
+			m_myPositionType = (int)PositionType.Guard;
 		}
 		else {
-			m_myPositionType = 1;
+			m_myPositionType = (int)PositionType.Forward;
 		}
 		
 		TeamManager.GetTeamManager().RegisterCharacter( this.gameObject );
@@ -2125,7 +2125,7 @@ public class CharacterStateController : MonoBehaviour {
 			listOfShots.Add( ShootAnim.SA_Fadeaway );
 		}
 		
-		if( m_myPositionType != 0 && distToBasket < 6.0f ) {
+		if( m_myPositionType != (int)PositionType.Guard && distToBasket < 6.0f ) {
 			listOfShots.Add( ShootAnim.SA_Skyhook );
 		}
 		
