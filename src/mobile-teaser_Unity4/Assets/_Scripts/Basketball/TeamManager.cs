@@ -685,7 +685,7 @@ public class TeamManager : MonoBehaviour
                         if (ballcarrier)
                         {
                             mLastPossessionBy = ballcarrier;
-                            CharacterStateController csc = ballcarrier.GetComponentInChildren<CharacterStateController>() as CharacterStateController;
+                            CharacterStateController csc = ballcarrier.GetComponentInChildren<CharacterStateController>();
 
                             if (csc)
                             {
